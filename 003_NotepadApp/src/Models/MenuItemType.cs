@@ -1,0 +1,14 @@
+namespace NotepadApp.Models
+{
+    public enum MenuItemType
+    {
+        MyNotes,
+        Settings,
+        About,
+        Help,
+        Login,
+        Sync,
+        Logout,
+        RateApp
+    }
+}

@@ -1,0 +1,8 @@
+namespace NotepadApp.Models
+{
+    public enum NoteSortBy
+    {
+        Updated,
+        Title
+    }
+}

@@ -1,0 +1,8 @@
+namespace NotepadApp.Models
+{
+    public enum NoteStatus
+    {
+        Active = 1,
+        Deleted = 2
+    }
+}

@@ -1,0 +1,10 @@
+namespace NotepadApp.Models
+{
+    public enum NoteType
+    {
+        Unknown = 0,
+        PlainText = 1,
+        RichText = 2,
+        Task = 3
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Threading.Tasks;
+
+namespace NotepadApp.Services
+{
+    public partial class NoteService
+    {
+        public async Task AutoSynchronizeAsync()
+        {
+            try
+            {
+                await SynchronizeNotesAsync();
+            }
+            catch (Exception)
+            {
+            }
+
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using NotepadApp.Models;
+using NotepadApp.Utility;
+using SQLite;
+using System;
+using System.Threading.Tasks;
+
+namespace NotepadApp.Services
+{
+  public partial class UserService
+  {
+    public async Task<bool> AskRateApp()
+    {
+      LocalProfile localProfile = await this.GetLocalProfile();
+      if (localProfile.RateAppRated || DateTime.UtcNow.Subtract(localProfile.RateAppLastPrompt) < new TimeSpan(8, 0, 0))
+        return false;
+      return true;
+    }
+
+    public async Task RateAppFinish()
+    {
+      LocalProfile localProfile = await this.GetLocalProfile();
+      localProfile.AppIntro = true;
+      await this.UpdateLocalProfile(localProfile);
+    }
+  }
+}

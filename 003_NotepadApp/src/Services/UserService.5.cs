@@ -1,0 +1,24 @@
+using NotepadApp.Models;
+using NotepadApp.Utility;
+using System;
+using System.Threading.Tasks;
+
+namespace NotepadApp.Services
+{
+    public partial class UserService
+    {
+        public async Task<User> GetCurrentUserAsync(User webUser)
+        {
+            var settingsUser = await GetDefaultUserAsync();
+            settingsUser.Email = webUser.Email;
+            settingsUser.Number = webUser.Number;
+            TimeZoneConverter.TZConvert.TryWindowsToIana(webUser.TimeZone, out string windowsTimeZone);
+            settingsUser.TimeZone = windowsTimeZone;
+            settingsUser.DefaultNoteAccess = webUser.DefaultNoteAccess;
+            settingsUser.ApiToken = webUser.ApiToken;
+            settingsUser.ApiTokenExpiration = webUser.ApiTokenExpiration;
+
+            return await _localDbService.UpdateUserAsync(settingsUser);
+        }
+    }
+}

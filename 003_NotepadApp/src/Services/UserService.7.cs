@@ -1,0 +1,56 @@
+using NotepadApp.Models;
+using NotepadApp.Utility;
+using NotepadApp.Views;
+using Newtonsoft.Json;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using TZConvert = TimeZoneConverter.TZConvert;
+
+namespace NotepadApp.Services
+{
+    public partial class UserService
+    {
+        #region Private Methods
+
+        public async Task UpdateProfile(User profile)
+        {
+            await userService.UpdateUserAsync(profile);
+
+            if(profile.IsLocalUser)
+            {
+                var new_profile = profile.Clone();
+                string windows_timezone;
+                if(TZConvert.TryIanaToWindows(new_profile.TimeZone, out windows_timezone))
+                {
+                    new_profile.TimeZone = windows_timezone;
+                }
+
+                await userApiService.UpdateUserAsync(new_profile.ApiToken, new_profile);
+            }
+        }
+
+        private async Task<LocalProfile> getLocalUserProfilePrivate()
+        {
+            LocalProfile profile = (await userService.GetUsersAsync()).SingleOrDefault(x => x.IsLocalUser);
+            if(profile.ServerType == ServerType.Notepad || profile.ServerType == ServerType.Neosmart)
+            {
+                try
+                {
+                    profile = await userApiService.GetProfile(profile);
+                    await userService.UpdateUserAsync(profile);
+                    return profile;
+                }
+                catch(NoInternetException)
+                {
+                    return profile;
+                }
+            }
+
+            return profile;
+        }
+        #endregion
+    }
+}

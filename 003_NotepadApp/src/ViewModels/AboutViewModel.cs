@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using NotepadApp.Models;
+using NotepadApp.Services;
+using NotepadApp.Utility;
+using Xamarin.Forms;
+
+namespace NotepadApp.ViewModels
+{
+    public class AboutViewModel : BaseViewModel
+    {
+        readonly ICommand _openWebCommand;
+        readonly ICommand _emailSupportCommand;
+
+        public AboutViewModel()
+        {
+            PageTitle = App.AppNameConfigKey;
+            _openWebCommand = new Command(async () => await Xamarin.Essentials.Launcher.OpenAsync(App.AppUrlHttps));
+            _emailSupportCommand = new Command(OnSupport);
+        }
+
+        async Task SendSupportEmail()
+        {
+            await EmailUtil.SendAsync(App.SupportEmailSubjectConfigKey, "", new List<string> { App.SupportEmailAddressConfigKey }, null);
+        }
+
+        public ICommand OpenWebCommand => _openWebCommand;
+        public ICommand EmailSupportCommand => _emailSupportCommand;
+
+        internal async Task ResetProfile()
+        {
+            await UserSvc.ResetLocalProfile();
+        }
+
+        async void OnSupport()
+        {
+            await SendSupportEmail();
+        }
+    }
+}

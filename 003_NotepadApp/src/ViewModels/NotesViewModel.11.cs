@@ -1,0 +1,49 @@
+using NotepadApp.Models;
+#pragma warning disable CS0618
+using NotepadApp.Services.NotepadWebApi;
+using NotepadApp.Services.NotepadWebApi.SynchronizeService;
+using NotepadApp.Views;
+using System;
+using System.Linq;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace NotepadApp.ViewModels
+{
+    public partial class NotesViewModel : BaseViewModel
+    {
+        public async void DisplayNoteDetail(NoteDetailViewModel noteDetail)
+        {
+            var note = Notes.FirstOrDefault(n => n.ID == noteDetail.Note.ID);
+            if (note != null)
+            {
+                var detailNote = noteDetail.Note;
+                note.QuickEdit = detailNote.QuickEdit;
+                note.Access = detailNote.Access;
+                note.Password = detailNote.Password;
+                note.QuickEditPassword = detailNote.QuickEditPassword;
+
+                await NoteSvc.UpdateNoteAsync(note);
+                await NoteSvc.SynchronizeNotesSilentAsync();
+            }
+        }
+
+        public async void DeleteNote()
+        {
+            await NoteSvc.DeleteAllDataAsync();
+            Notes.Clear();
+        }
+
+
+        public async void SynchronizeNotes()
+        {
+            try
+            {
+                await NoteSvc.SynchronizeNotesSilentAsync();
+            }
+            catch
+            { }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using NotepadApp.Models;
+using NotepadApp.Services;
+using NotepadApp.Utility;
+using NotepadApp.Views.Popups;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms;
+namespace NotepadApp.ViewModels
+{
+    public partial class NotesViewModel : BaseViewModel
+    {
+        private async void DeleteNote(NoteDetailViewModel note)
+        {
+            await NoteSvc.DeleteNoteAsync(note.Note.Id);
+            Notes.Remove(Notes.FirstOrDefault((Note n) => n.Id == note.Note.Id));
+            await NoteSvc.SynchronizeNotesSilentAsync();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Threading.Tasks;
+using NotepadApp.Models;
+
+namespace NotepadApp.ViewModels
+{
+    public class RateAppViewModel : BaseViewModel
+    {
+        public RateAppViewModel()
+        {
+        }
+
+        internal async Task LogAction(RateAppAction action)
+        {
+            await UserSvc.LogRateAppAction(action);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace NotepadApp.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HelpPage : ContentPage
+    {
+
+        public HelpPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using NotepadApp.Models;
+using NotepadApp.Utility;
+using NotepadApp.ViewModels;
+using System;
+using System.ComponentModel;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace NotepadApp.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [DesignTimeVisible(false)]
+    public partial class NotePermissionPage : ContentPage
+    {
+        readonly NoteDetailViewModel viewModel;
+        private bool isCreateNoteMode = false;
+        public NotePermissionPage(NoteDetailViewModel viewModel)
+        {
+            InitializeComponent();
+
+            BindingContext = this.viewModel = viewModel;
+        }
+
+        private void Cancel_Clicked(object sender, EventArgs e)
+        {
+            Navigation.PopModalAsync();
+        }
+
+        private void Save_Clicked(object sender, EventArgs e)
+        {
+            MessagingCenter.Send(this, "NoteSaved", viewModel);
+
+            Navigation.PopModalAsync();
+        }
+
+        private void InitSwitch(Switch switchCtrl, bool isToggled)
+        {
+            isCreateNoteMode = true;
+            switchCtrl.IsToggled = isToggled;
+            isCreateNoteMode = false;
+        }
+
+        private void Switch_Toggled(object sender, ToggledEventArgs e)
+        {
+            if (isCreateNoteMode == true)
+                return;
+            if (isCreateNoteMode == false)
+            {
+                var toggle = sender as Switch;
+                if (e.Value == true || viewModel.Note.Access != NoteAccess.Private)
+                {
+                    viewModel.Note.Access = NoteAccess.Private;
+                    InitSwitch(switchPublic, false);
+                    InitSwitch(switchProtected, false);
+                }
+                else
+                {
+                    InitSwitch(toggle, true);
+                }
+            }
+        }
+        private void Switch_Toggled_1(object sender, ToggledEventArgs e)
+        {
+            if (isCreateNoteMode == true)
+                return;
+            if (isCreateNoteMode == false)
+            {
+                var toggle = sender as Switch;
+                if (e.Value == true || viewModel.Note.Access != NoteAccess.Public)
+                {
+                    viewModel.Note.Access = NoteAccess.Public;
+
+                    InitSwitch(switchPrivate, false);
+                    InitSwitch(switchProtected, false);
+                }
+                else
+                {
+                    InitSwitch(toggle, true);
+                }
+            }
+        }
+        private void Switch_Toggled_2(object sender, ToggledEventArgs e)
+        {
+            if (isCreateNoteMode == true)
+                return;
+            if (isCreateNoteMode == false)
+            {
+                var toggle = sender as Switch;
+                if (e.Value == true || viewModel.Note.Access != NoteAccess.PasswordProtected)
+                {
+                    viewModel.Note.Access = NoteAccess.PasswordProtected;
+                    InitSwitch(switchPrivate, false);
+                    InitSwitch(switchPublic, false);
+                }
+                else
+                {
+                    InitSwitch(toggle, true);
+                }
+            }
+        }
+    }
+}

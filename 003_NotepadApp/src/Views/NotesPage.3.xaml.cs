@@ -1,0 +1,37 @@
+using System;
+
+using Xamarin.Forms;
+
+using NotepadApp.Utility;
+using NotepadApp.ViewModels;
+using NotepadApp.Models;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using NotepadApp.Services;
+
+namespace NotepadApp.Views
+{
+    public partial class NotesPage : ContentPage
+    {
+        private void SearchButton_Clicked(object sender, EventArgs e)
+        {
+            searchBar.Text = "";
+            searchBar.IsVisible = !searchBar.IsVisible;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            ShowLandingPage();
+            return base.OnBackButtonPressed();
+        }
+
+        private void searchBar_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Reset all notes if the user clears the search
+            if (string.IsNullOrEmpty(e.NewTextValue))
+            {
+                _viewModel.SearchNotes.Execute("");
+            }
+        }
+    }
+}
