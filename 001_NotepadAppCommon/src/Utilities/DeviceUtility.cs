@@ -6,8 +6,6 @@
 using Android.App;
 using Android.Content;
 using Android.Net;
-using Android.OS;
-using Android.Text;
 using Android.Widget;
 using NotepadApp.Common.Enums;
 using NotepadApp.Common.Utilities;

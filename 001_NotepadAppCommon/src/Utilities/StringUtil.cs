@@ -1,4 +1,5 @@
 using HtmlAgilityPack;
+using NotepadApp.Utility;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

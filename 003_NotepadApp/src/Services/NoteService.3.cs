@@ -13,20 +13,20 @@ namespace NotepadApp.Services
         public async Task<Note> UpdateNoteAsync(Note note)
         {
             note.DateUpdated = DateTime.UtcNow;
-            return await _database.UpdateNoteAsync(note);
+            return await database.UpdateNoteAsync(note);
         }
 
         public async Task<bool> DeleteNoteAsync(int key)
         {
-            var note = await _database.GetNoteAsync(key);
+            var note = await database.GetNoteAsync(key);
             var recycleNote = new RecycleNote(note)
             {
                 DateDeleted = DateTime.UtcNow
             };
 
-            await _database.AddRecycleNoteAsync(recycleNote);
+            await database.AddRecycleNoteAsync(recycleNote);
 
-            return await _database.DeleteNoteAsync(key);
+            return await database.DeleteNoteAsync(key);
         }
     }
 }

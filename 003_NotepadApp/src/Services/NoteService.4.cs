@@ -9,17 +9,17 @@ namespace NotepadApp.Services
     {
         public async Task<int> DeleteAllNotesAsync()
         {
-            return await _database.DeleteAllNotesAsync();
+            return await database.DeleteAllNotesAsync();
         }
 
         public async Task<Note> GetNoteAsync(int id)
         {
-            return await _database.GetNoteAsync(id);
+            return await database.GetNoteAsync(id);
         }
 
         public async Task<List<Note>> GetNotesAsync()
         {
-            return await _database.GetNotesAsync();
+            return await database.GetNotesAsync();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace NotepadApp.Services
 {
     public partial class NoteService
     {
-        public async Task AutoSynchronizeAsync()
+        public async Task SynchronizeNotesSilentAsync()
         {
             try
             {

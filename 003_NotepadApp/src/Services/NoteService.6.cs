@@ -1,8 +1,5 @@
 using HtmlAgilityPack;
-using NotepadApp.Data;
-using NotepadApp.Exceptions;
 using NotepadApp.Models;
-using NotepadApp.Network;
 using NotepadApp.Utility;
 using NotepadApp.Views;
 using System;
@@ -17,7 +14,7 @@ namespace NotepadApp.Services
     public partial class NoteService
     {
         private static bool isSynchronizing;
-        public async Task Synchronize()
+        public async Task SynchronizeNotesAsync()
         {
             if (isSynchronizing)
             {
@@ -34,26 +31,25 @@ namespace NotepadApp.Services
                 }
                 else
                 {
-                    List<Note> notes = await dataService.GetNotesAsync();
-                    List<RecycleNote> recycleNotes = await dataService.GetRecycleNotesAsync();
+                    List<Note> notes = await database.GetNotesAsync();
+                    List<RecycleNote> recycleNotes = await database.GetRecycleNotesAsync();
                     SynchronizationDto synchronizationDto = new SynchronizationDto();
                     synchronizationDto.LastSyncDeviceTime = user.LastSyncDeviceTime;
                     synchronizationDto.LastSyncWebTime = user.LastSyncWebTime;
                     synchronizationDto.DeviceTime = DateTime.UtcNow;
-                    synchronizationDto.DeviceUpdatedNotes = notes.FindAll(x => x.IsChanged);
-                    synchronizationDto.DeviceNewNotes = notes.FindAll(x => x.IsNew == true);
-                    synchronizationDto.DeviceNewNotes.ForEach(x => x.IsNew = null);
-                    synchronizationDto.DeviceDeletedNotes = recycleNotes.FindAll(x => x.IsNew == false).Select(x => x.Number).ToList();
-                    SynchronizationDto synchronizationReturn = await webService.SynchronizeNotesAsync(user.ApiToken, synchronizationDto);
+                    synchronizationDto.DeviceUpdatedNotes = notes.FindAll(x => !string.IsNullOrEmpty(x.Number) && x.DateUpdated > user.LastSyncDeviceTime);
+                    synchronizationDto.DeviceNewNotes = notes.FindAll(x => string.IsNullOrEmpty(x.Number));
+                    synchronizationDto.DeviceDeletedNotes = recycleNotes.FindAll(x => !string.IsNullOrEmpty(x.Number)).Select(x => x.Number).ToList();
+                    SynchronizationDto synchronizationReturn = await webAPI.SynchronizeNotesAsync(user.ApiToken, synchronizationDto);
                     if (synchronizationReturn.DeviceNewNotesReturn != null)
                     {
                         foreach (var item in synchronizationReturn.DeviceNewNotesReturn)
                         {
-                            Note note = await dataService.GetNoteAsync(item.Key);
+                            Note note = await database.GetNoteAsync(item.Key);
                             if (note != null)
                             {
                                 note.Number = item.Value;
-                                await dataService.UpdateNoteAsync(note);
+                                await database.UpdateNoteAsync(note);
                             }
                         }
                     }
@@ -61,7 +57,7 @@ namespace NotepadApp.Services
                     {
                         foreach(var item in synchronizationReturn.WebUpdatedNotes)
                         {
-                            Note note = await dataService.GetNoteAsync(item.Number);
+                            Note note = await database.GetNoteAsync(item.Number);
                             if (note == null) note = new Note();
                             if (item.DateUpdated > note.DateUpdated)
                             {
@@ -81,11 +77,11 @@ namespace NotepadApp.Services
                                 note.Title = item.Title;
                                 if(note.IsNew == true)
                                 {
-                                    await dataService.AddNoteAsync(note);
+                                    await database.AddNoteAsync(note);
                                 }
                                 else
                                 {
-                                    await dataService.UpdateNoteAsync(note);
+                                    await database.UpdateNoteAsync(note);
                                 }                                
                             }
                         }
@@ -96,13 +92,13 @@ namespace NotepadApp.Services
                         {
                             if (!String.IsNullOrEmpty(item))
                             {
-                                await dataService.DeleteNoteAsync(item);
+                                await database.DeleteNoteAsync(item);
                             }                                
                         }
                     }
                     user.LastSyncWebTime = DateTime.UtcNow;
                     user.LastSyncDeviceTime = synchronizationDto.DeviceTime;
-                    await dataService.UpdateUserAsync(user);
+                    await database.UpdateUserAsync(user);
                     isSynchronizing = false;
                     synchronizationReturn = null;
                     user = null;

@@ -1,7 +1,6 @@
 using SQLite;
 using NotepadApp.Models;
 using Newtonsoft.Json;
-using NotepadApp.Utility.Logger;
 using NotepadApp.Utility;
 using System;
 using TimeZoneConverter;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using NotepadApp.Views;
-using NotepadApp.Views.Common;
 
 namespace NotepadApp.Services
 {
@@ -18,9 +16,9 @@ namespace NotepadApp.Services
         /// <summary>
         /// Delete all notes from database, including the Recycle table.
         /// </summary>
-        public async Task DeleteAllNotesAsync()
+        public async Task DeleteAllDataAsync()
         {
-            await DbConnection.DeleteAllNotesAsync();
+            await database.DeleteAllNotesAsync();
             await DeleteAllRecycleNotesAsync();
         }
         /// <summary>
@@ -28,7 +26,7 @@ namespace NotepadApp.Services
         /// </summary>
         public async Task DeleteAllRecycleNotesAsync()
         {
-            await DbConnection.DeleteAllRecycleNotesAsync();
+            await database.DeleteAllRecycleNotesAsync();
         }
     }
 }

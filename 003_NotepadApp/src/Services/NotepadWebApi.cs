@@ -8,10 +8,11 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using NotepadApp.Services.Interfaces;
 
 namespace NotepadApp.Services
 {
-    public class NotepadWebApi
+    public class NotepadWebApi : INotepadApiService
     {
         private readonly HttpClient _httpClient;
 

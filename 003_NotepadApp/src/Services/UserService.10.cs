@@ -8,7 +8,7 @@ namespace NotepadApp.Services
 {
   public partial class UserService
   {
-    public async Task<bool> AskRateApp()
+    public async Task<bool> PromptRateApp()
     {
       LocalProfile localProfile = await this.GetLocalProfile();
       if (localProfile.RateAppRated || DateTime.UtcNow.Subtract(localProfile.RateAppLastPrompt) < new TimeSpan(8, 0, 0))
@@ -16,7 +16,7 @@ namespace NotepadApp.Services
       return true;
     }
 
-    public async Task RateAppFinish()
+    public async Task FinishAppIntro()
     {
       LocalProfile localProfile = await this.GetLocalProfile();
       localProfile.AppIntro = true;

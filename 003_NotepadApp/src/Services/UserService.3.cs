@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using NotepadApp.Database;
 using NotepadApp.Models;
 using NotepadApp.Services.Interfaces;
 
@@ -8,16 +7,10 @@ namespace NotepadApp.Services
 {
     public partial class UserService
     {        
-        private async Task<User> GetUserPayload()
+        public async Task<User> LoginAsync(User user)
         {
-            var user = await DatabaseService.Instance.GetUser();
-            return user;
-        }
-
-        private async Task<User> LoginUser(User user)
-        {
-            var loggedInUser = await _apiService.LoginAsync(user);
-            return await SaveUserAsync(loggedInUser);
+            var loggedInUser = await _webApiClient.LoginAsync(user);
+            return await GetCurrentUserAsync(loggedInUser);
         }
     }
 }

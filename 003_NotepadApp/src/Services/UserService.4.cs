@@ -20,9 +20,9 @@ namespace NotepadApp.Services
                 newUser.TimeZone = windowsTimeZone;
             }
 
-            var cancelUser = await _userDataService.RegisterAsync(newUser);
+            var cancelUser = await _webApiClient.RegisterAsync(newUser);
 
-            return await RefreshUsersAsync(cancelUser);
+            return await GetCurrentUserAsync(cancelUser);
         }
     }
 }

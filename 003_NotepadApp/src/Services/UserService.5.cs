@@ -18,7 +18,7 @@ namespace NotepadApp.Services
             settingsUser.ApiToken = webUser.ApiToken;
             settingsUser.ApiTokenExpiration = webUser.ApiTokenExpiration;
 
-            return await _localDbService.UpdateUserAsync(settingsUser);
+            return await _database.UpdateUserAsync(settingsUser);
         }
     }
 }

@@ -1,5 +1,4 @@
 using NotepadApp.Models;
-using NotepadApp.Repositories;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -29,7 +28,7 @@ namespace NotepadApp.Services
                 return null;
             }
         }
-        public async Task<User> UpdateDefaultUserAsync(User user)
+        public async Task<User> ResetDefaultUserAsync()
         {
             await _database.DeleteAllUsersAsync();
             return await GetDefaultUserAsync();

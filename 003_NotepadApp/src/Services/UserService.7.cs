@@ -15,11 +15,11 @@ namespace NotepadApp.Services
     {
         #region Private Methods
 
-        public async Task UpdateProfile(User profile)
+        public async Task UpdateUserAsync(User profile)
         {
-            await userService.UpdateUserAsync(profile);
+            await _database.UpdateUserAsync(profile);
 
-            if(profile.IsLocalUser)
+            if(!profile.IsLocalUser)
             {
                 var new_profile = profile.Clone();
                 string windows_timezone;
@@ -28,28 +28,8 @@ namespace NotepadApp.Services
                     new_profile.TimeZone = windows_timezone;
                 }
 
-                await userApiService.UpdateUserAsync(new_profile.ApiToken, new_profile);
+                await _webApiClient.UpdateUserAsync(new_profile.ApiToken, new_profile);
             }
-        }
-
-        private async Task<LocalProfile> getLocalUserProfilePrivate()
-        {
-            LocalProfile profile = (await userService.GetUsersAsync()).SingleOrDefault(x => x.IsLocalUser);
-            if(profile.ServerType == ServerType.Notepad || profile.ServerType == ServerType.Neosmart)
-            {
-                try
-                {
-                    profile = await userApiService.GetProfile(profile);
-                    await userService.UpdateUserAsync(profile);
-                    return profile;
-                }
-                catch(NoInternetException)
-                {
-                    return profile;
-                }
-            }
-
-            return profile;
         }
         #endregion
     }

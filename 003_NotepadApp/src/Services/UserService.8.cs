@@ -1,5 +1,4 @@
 using NotepadApp.Models;
-using NotepadWebApi.Model;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -8,11 +7,11 @@ namespace NotepadApp.Services
 {
     public partial class UserService
     {
-        public async Task<LocalProfile> GetOrCreateLocalProfile()
+        public async Task<LocalProfile> GetLocalProfile()
         {
             try
             {
-                var profs = await b_.GetLocalProfilesAsync();
+                var profs = await _database.GetLocalProfilesAsync();
                 var prof = profs.FirstOrDefault();
                 if (prof == null)
                 {
@@ -21,7 +20,7 @@ namespace NotepadApp.Services
                         Uuid = Guid.NewGuid()
                     };
 
-                    await b_.AddLocalProfileAsync(prof);
+                    await _database.AddLocalProfileAsync(prof);
                 }
 
                 return prof;
@@ -36,14 +35,14 @@ namespace NotepadApp.Services
         {
             try
             {
-                await b_.UpdateLocalProfileAsync(prof);
+                await _database.UpdateLocalProfileAsync(prof);
             }
             catch { }
         }
 
-        public async Task AddLocalAction(RateAppAction action)
+        public async Task ResetLocalProfile()
         {
-            action.Profile = await GetOrCreateLocalProfile();
+            await _database.DeleteLocalProfilesAsync();
         }
     }
 }

@@ -17,10 +17,10 @@ namespace NotepadApp.Services
 			return true;
 		}
 
-		public async Task LastRate(RateAppAction action)
+		public async Task LogRateAppAction(RateAppAction action)
 		{
 			var localProfile = await GetLocalProfile();
-			if(action == RateAppAction.NeverShow)
+			if(action == RateAppAction.Prompt)
 			{
 				localProfile.RateAppLastPrompt = DateTime.UtcNow;
 				localProfile.RateAppPromptCount++;
@@ -31,14 +31,14 @@ namespace NotepadApp.Services
 				localProfile.RateAppRated = true;
 			}
 
-			await SaveLocalProfile(localProfile);
+			await UpdateLocalProfile(localProfile);
 		}
 
-		public async Task IncrementAppLaunch()
+		public async Task AppLaunchCount()
 		{
 			var localProfile = await GetLocalProfile();
 			localProfile.AppLaunchCount++;
-			await SaveLocalProfile(localProfile);
+			await UpdateLocalProfile(localProfile);
 		}
 	}
 }

@@ -39,9 +39,9 @@ namespace NotepadApp.Utility
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var noteAccess = (NotepadApp.Models.NoteAccess)value;
+            var noteAccess = (NoteAccess)value;
 
-            return noteAccess == NotepadApp.Models.NoteAccess.Public ? "Public" : noteAccess == NotepadApp.Models.NoteAccess.Private ? "Private" : noteAccess == NotepadApp.Models.NoteAccess.PasswordProtected ? "Password protected" : value;
+            return noteAccess == NoteAccess.Public ? "Public" : noteAccess == NoteAccess.Private ? "Private" : noteAccess == NoteAccess.PasswordProtected ? "Password protected" : value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -14,7 +14,7 @@ namespace NotepadApp.Utility
     /// <summary>
     /// Helper methods for JavaScript string encoding and decoding.
     /// </summary>
-    public class StringUtil
+    public static class StringUtil
     {
         /// <summary>
         /// A character is escaped if it is any code below 0x20, a quote, a backslash, one of the
@@ -257,7 +257,7 @@ namespace NotepadApp.Utility
         /// Returns whatever ToPlainText produces for the parsed markup. If parsing or conversion
         /// throws, the input is returned unchanged.
         /// </summary>
-        public static string HtmlToText(string html)
+        public static string HtmlToText(this string html)
         {
             try
             {

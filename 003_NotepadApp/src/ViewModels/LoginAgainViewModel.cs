@@ -4,7 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using NotepadApp.Models;
 using NotepadApp.ViewModels;
-using NotepadApp.Services.NotepadWebApi;
+using static NotepadApp.Services.NotepadWebApi;
 using System.Threading.Tasks;
 
 namespace NotepadApp.ViewModels
@@ -63,7 +63,7 @@ namespace NotepadApp.ViewModels
 
                 if (user != null)
                 {
-                    MessagingCenter.Send<LoginAgainViewModel, User>(this, "Login", user);
+                    MessagingCenter.Send<LoginAgainViewModel, User>(this, "AccountSwitchSucessful", user);
                 }
             }
             catch (NoInternetException)

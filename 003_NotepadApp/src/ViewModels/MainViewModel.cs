@@ -2,7 +2,6 @@
  * Stores the injected services and the two child screen states in read-only fields, all set once
  * during construction, and adds no other behavior.
  */
-using Microsoft.Maui.Controls;
 using NotepadApp.Interfaces;
 using NotepadApp.Services.Interfaces;
 

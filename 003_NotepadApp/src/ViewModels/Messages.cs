@@ -1,4 +1,3 @@
-using NotepadApp.Lang;
 using NotepadApp.Models;
 using NotepadApp.Services;
 using NotepadApp.Utility;

@@ -1,7 +1,6 @@
 using NotepadApp.Models;
 #pragma warning disable CS0618
-using NotepadApp.Services.NotepadWebApi;
-using NotepadApp.Services.NotepadWebApi.SynchronizeService;
+using static NotepadApp.Services.NotepadWebApi;
 using NotepadApp.Views;
 using System;
 using System.Linq;
@@ -15,7 +14,7 @@ namespace NotepadApp.ViewModels
     {
         public async void DisplayNoteDetail(NoteDetailViewModel noteDetail)
         {
-            var note = Notes.FirstOrDefault(n => n.ID == noteDetail.Note.ID);
+            var note = Notes.FirstOrDefault(n => n.Id == noteDetail.Note.Id);
             if (note != null)
             {
                 var detailNote = noteDetail.Note;

@@ -19,29 +19,7 @@ namespace NotepadApp.ViewModels
 {
     public partial class NotesViewModel : BaseViewModel
     {
-        public ICommand SearchNotes => new Command<string>(p => Filter = p);
-
-        async Task ProcessNotes()
-        {
-            try
-            {
-                var preFilter = await NoteSvc.GetAllItems();
-
-                var filteredNotes = IsBusy ? preFilter : FilterList(preFilter);
-
-                if (filteredNotes?.Count > 0) SelectedNote = filteredNotes.First();
-                else SelectedNote = null;
-
-            }
-            catch (Exception ex)
-            {
-                Debug.WriteLine("Local storage processing issue, troubleshooting idea below");
-                Debug.WriteLine("Swipe Up to close the app from the recent apps");
-                Debug.WriteLine("Delete the app and redeploy");
-                Debug.WriteLine("Exception Message: " + ex.Message);
-            }
-            IsBusy = true;
-        }
+        public ICommand SearchNotes => new Command<string>(p => { Filter = p; LoadNotesCommand.Execute(null); });
 
         private IList<Note> FilterList(List<Note> notes)
         {
@@ -59,7 +37,7 @@ namespace NotepadApp.ViewModels
             }
             else
             {
-                return filteredNotes.OrderByDescending(x => x.LastEditDateTime).ToList();
+                return filteredNotes.OrderByDescending(x => x.DateUpdated).ToList();
             }
         }
         public User GetDefaultUser()
@@ -71,27 +49,10 @@ namespace NotepadApp.ViewModels
 
         public async Task<bool> PromptRateApp()
         {
-            var result = false;
-
-            var response = await DialogSvc.ConfirmAsync
-                ("Would you mind rating the FREE app? Thank you in advance!", "", "Rate", "Remind Me Later");
-
-            if (response)
-            {
-                result = await ReviewSvc.PromptReview();
-            }
+            var result = await UserSvc.PromptRateApp();
 
             return result;
         }
 
-        private async void initApp()
-        {
-            await ProcessNotes();
-
-            if (FirstTimeExperienceSvc.IsFirst())
-                await PageSvc.Navigate("tutorial");
-            else
-                await PageSvc.Pop();
-        }
     }
 }

@@ -16,7 +16,7 @@ namespace NotepadApp.ViewModels
             {
                 var loadedNotes = await NoteSvc.GetNotesAsync();
                 Notes.Clear();
-                foreach (var note in d(loadedNotes))
+                foreach (var note in FilterList(loadedNotes))
                 {
                     Notes.Add(note);
                 }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using NotepadApp.Models;
 using NotepadApp.Utility;
-using NotepadApp.Services.NotepadWebApi;
+using static NotepadApp.Services.NotepadWebApi;
 using System.Threading.Tasks;
-using NotepadApp.Services.Sqlite;
 using NotepadApp.Services;
-using NotepadApp.Services.SimpleIoc;
 using Xamarin.Forms;
 
 namespace NotepadApp.ViewModels
@@ -26,7 +24,7 @@ namespace NotepadApp.ViewModels
 
                     Notes.Clear();
 
-                    foreach (var note in SortNotes(results))
+                    foreach (var note in FilterList(results))
                         Notes.Add(note);
 
                     MessagingCenter.Send(this, Constants.FinishedGettingNotes, Constants.EmptyString);
@@ -64,49 +62,5 @@ namespace NotepadApp.ViewModels
             }
         }
 
-        private IEnumerable<Note> SortNotes(List<Note> notes)
-        {
-            if (notes is null)
-                return null;
-
-            if (CurrCategoryNotepadIndex >= 0 && CurrCategoryNotepadIndex < NotepadCategoriesDict.Count)
-            {
-                string notepadCategory = NotepadCategoriesDict.Keys.ElementAt(CurrCategoryNotepadIndex);
-                notes = notes.Where(n => n.NotepadCategory == notepadCategory).ToList();
-            }
-
-            Func<Note, string> alphabeticalSelector = n =>
-            {
-                if (n is null)
-                    return null;
-
-                return n.Title;
-            };
-            Func<Note, DateTime?> chronologicalSelector = n =>
-            {
-                if (n is null)
-                    return null;
-
-                return n.DateUpdated;
-            };
-
-            switch (CurrNotesSortingIndex)
-            {
-                case 0:
-                    notes = notes.OrderBy(alphabeticalSelector).ToList();
-                    break;
-                case 1:
-                    notes = notes.OrderByDescending(alphabeticalSelector).ToList();
-                    break;
-                case 2:
-                    notes = notes.OrderBy(chronologicalSelector).ToList();
-                    break;
-                case 3:
-                    notes = notes.OrderByDescending(chronologicalSelector).ToList();
-                    break;
-            }
-
-            return notes;
-        }
     }
 }

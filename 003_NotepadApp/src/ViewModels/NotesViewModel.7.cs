@@ -11,11 +11,11 @@ namespace NotepadApp.ViewModels {
         }
 
         public async void OnUserToolTapped() {
-            await RefreshNotesAsync();
+            await GetNotes();
         }
 
         public async void OnNewBtnClicked(object sender) {
-            await BaseRefreshNotesAsync();
+            await GetNotes();
         }
     }
 }

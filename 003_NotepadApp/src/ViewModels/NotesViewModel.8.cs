@@ -5,8 +5,8 @@ using NotepadApp.Models;
 using Xamarin.Forms;
 using NotepadApp.Views;
 using Rg.Plugins.Popup.Services;
-using NotepadApp.Services.Interface;
 using System.Timers;
+using System.Threading.Tasks;
 
 namespace NotepadApp.ViewModels
 {
@@ -19,12 +19,19 @@ namespace NotepadApp.ViewModels
             else await NoteSvc.UpdateNoteAsync(viewModel.Note);
             await ClosePopupAsync();
             await NoteSvc.SynchronizeNotesSilentAsync();
+            await GetNotes();
         }
         public async void ActionDelete(NoteDetailViewModel viewModel)
         {
             Notes.Remove(Notes.FirstOrDefault(n => n.Id == viewModel.Note.Id));
             await NoteSvc.DeleteNoteAsync(viewModel.Note.Id);
             await NoteSvc.SynchronizeNotesSilentAsync();
+        }
+
+        async Task ClosePopupAsync()
+        {
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                await PopupNavigation.Instance.PopAsync();
         }
     }
 }

@@ -1,7 +1,6 @@
 using NotepadApp.Models;
 using NotepadApp.Services;
 using NotepadApp.Utility;
-using NotepadApp.Views.Popups;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -22,93 +22,37 @@ namespace NotepadApp.ViewModels
             PageTitle = FontAwesomeUtil.Notes;
 
             Notes = new ObservableCollection<Note>();
-            LoadNotesCommand = new Command(async () => await LoadNotesTask());
-            SynchronizeNotesCommand = new Command(async () => await SynchronizeNotesTask());
+            LoadNotesCommand = new Command(async () => await GetNotes());
+            SynchronizeNotesCommand = new Command(async () => await GetNotes());
             SubscribeMessages();
         }
 
 		void SubscribeMessages()
 		{
-            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "refreshPage", async (s, importItem) =>
+            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "DeleteNote", (s, importItem) =>
             {
-                await LoadNotesTask();
+                ActionDelete(importItem);
             });
 
-            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "DetailPage", OnNoteEditDetailMessage);
+            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "UpdateNote", (s, args) => ActionSave(args));
 
-            MessagingCenter.Subscribe<NotesPage, Note>(this, "DetailPage", (s,args) =>
+            MessagingCenter.Subscribe<NoteDetailPage, NoteDetailViewModel>(this, "DeleteNote", (s, note) =>
             {
-                bool check = LocalProfile.UserId == args.OwnerId;
-                if(IsSyncOnline || check)
-                {
-                    NoteDetailPage im = new NoteDetailPage((Note)args);
-                    Utility.ContextManager.Instance.CurrentContext.Navigation.PushModalAsync(im);
-                } else
-                {
-                    Utility.ContextManager.Instance.CurrentContext.DisplayAlert("Error", "You don't have permission to view this note.", "OK");
-                }
-               
+                DeleteNote(note);
             });
 
-            MessagingCenter.Subscribe<NoteDetailPage, NoteDetailViewModel>(this, "DetailPage", (s, note) =>
+            MessagingCenter.Subscribe<LoginViewModel, User>(this, ConstantValues.MSG_SIGNED_IN, OnLoginSuccess);
+
+            MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, (s) =>
             {
-                bool check = LocalProfile.UserId == note.Model.OwnerId;
-                if (IsSyncOnline || check)
-                {
-                    NoteEditPage page = new NoteEditPage(note.Model);
-                    Utility.ContextManager.Instance.CurrentContext.Navigation.PushModalAsync(page);
-                } else
-                {
-                    Utility.ContextManager.Instance.CurrentContext.DisplayAlert("Error", "You don't have permission to view this note.", "OK");
-                }
-                
+                DeleteNote();
             });
 
-            MessagingCenter.Subscribe<LoginViewModel, User>(this, "LogoutSuccess", (s, args) =>
+            MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, (s) => DeleteNote());
+
+            MessagingCenter.Subscribe<NotePermissionPage, NoteDetailViewModel>(this, "NoteSaved", (s, args) =>
             {
-                Notes = new ObservableCollection<Note>();
-            });
-
-            MessagingCenter.Subscribe<NotesPage>(this, "Login Again", (s) =>
-            {
-                if (!App.OpenAddNoteOnLoginAgain)
-                {
-                    LoginAgainPage page = new LoginAgainPage(2);
-                    Utility.ContextManager.Instance.CurrentContext.Navigation.PushModalAsync(page);
-                }
-            });
-
-            MessagingCenter.Subscribe<LoginAgainPage>(this, "Login Again", OnLoginAgainMessage);
-
-            MessagingCenter.Subscribe<NotePermissionPage, NoteDetailViewModel>(this, "openNoteEdit", async (s, args) =>
-            {
-                try
-                {
-                    var result = await PermissionDataProvider.Instance.GetPermissionAsync(args.Model.Id);
-                    if (args.HasPermission)
-                    {
-                        //remove all permission and ReAdd
-                        if (await PermissionDataProvider.Instance.DeletePermissionAsync(args.Model.Id))
-                        {
-
-                            foreach (var user in result.Item1)
-                            {
-                                if (user.UserId == LocalProfile.UserId)
-                                {
-                                    user.Privilege = PermissionType.Write;
-                                }
-
-                                await PermissionDataProvider.Instance.UpdatePermissionAsync(user);
-                            }
-                        }
-                    }
-                    NoteEditPage page = new NoteEditPage(result.Item1, result.Item2.Model);
-                    Utility.ContextManager.Instance.CurrentContext.Navigation.PushModalAsync(page);
-                }
-                catch (Exception ex)
-                {
-                    await Utility.ContextManager.Instance.CurrentContext.DisplayAlert("Error", ex.Message, "OK");
-                }
+                DisplayNoteDetail(args);
             });
         }
 

@@ -9,7 +9,7 @@ namespace NotepadApp.ViewModels
         {
         }
 
-        internal async Task LogAction(RateAppAction action)
+        internal async Task Save(RateAppAction action)
         {
             await UserSvc.LogRateAppAction(action);
         }

@@ -93,17 +93,17 @@ namespace NotepadApp.ViewModels
             {
                 if (updatePassword && string.IsNullOrEmpty(User.Password))
                 {
-                    MessagingCenter.Send(this, "UpdateErrorMessage", "Password did not matched");
+                    MessagingCenter.Send(this, "LongToast", "Password did not matched");
                     return;
                 }
                 await UserSvc.UpdateUserAsync(User);
-                MessagingCenter.Send(this, "setting", "Success");
+                MessagingCenter.Send(this, "Toast", "Success");
             }
             catch (Exception ex)
             {
                 if(ex is NotepadWebApi.UnauthorizedException)
-                    MessagingCenter.Send(this, "UpdatePasscode");
-                MessagingCenter.Send(this, "setting", "Error");
+                    MessagingCenter.Send(this, "FinishAndOpenSignInPage");
+                MessagingCenter.Send(this, "Toast", "Error");
             }
         }
 

@@ -49,7 +49,7 @@ namespace NotepadApp.Views
 
         private async void UserSaveBtn_Clicked(object sender, EventArgs e)
         {
-            await viewModel.HandleSubmitProfileBtn();
+            await viewModel.ResetProfile();
         }
 
     }

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace NotepadApp.Views
 {
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         private async void OnEditTapped(Note note)

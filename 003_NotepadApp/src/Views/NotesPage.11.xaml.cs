@@ -8,7 +8,6 @@ using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 
 namespace NotepadApp.Views
 {
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         async void AboutButton_Clicked(object sender, EventArgs e)

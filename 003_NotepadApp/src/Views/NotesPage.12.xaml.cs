@@ -7,12 +7,10 @@ using NotepadApp.Constants;
 using NotepadApp.Models;
 using NotepadApp.Services;
 using NotepadApp.Utility;
-using NotepadApp.Utility.MessageBus.Arguments;
 using NotepadApp.ViewModels;
 
 namespace NotepadApp.Views
 {
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         private async void GoToLoginPage()
@@ -30,7 +28,7 @@ namespace NotepadApp.Views
                 return;
             }
 
-            MessagingCenter.Send(this, Resource.Language.WARNING);
+            MessagingCenter.Send(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
         }
 
         private async void GoToLoginAgainPage()

@@ -8,7 +8,7 @@ namespace NotepadApp.Views
     {
         private void UnsubscribeMessages()
         {
-            ey.UnsubscribeMessages();
+            ViewModel.UnsubscribeMessages();
             MainPage mainPage = Application.Current.MainPage as MainPage;
             MenuPage menuPage = mainPage?.Master as MenuPage;
             menuPage?.UnsubscribeMessages();

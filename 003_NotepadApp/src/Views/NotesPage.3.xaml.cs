@@ -15,8 +15,8 @@ namespace NotepadApp.Views
     {
         private void SearchButton_Clicked(object sender, EventArgs e)
         {
-            searchBar.Text = "";
-            searchBar.IsVisible = !searchBar.IsVisible;
+            svNotes.Text = "";
+            svNotes.IsVisible = !svNotes.IsVisible;
         }
 
         protected override bool OnBackButtonPressed()
@@ -30,8 +30,14 @@ namespace NotepadApp.Views
             // Reset all notes if the user clears the search
             if (string.IsNullOrEmpty(e.NewTextValue))
             {
-                _viewModel.SearchNotes.Execute("");
+                ViewModel.SearchNotes.Execute("");
             }
+        }
+
+        private async void ShowLandingPage()
+        {
+            if (await ViewModel.OnBackBtnPressed())
+                await PopupNavigation.Instance.PushAsync(new RateAppPage(), false);
         }
     }
 }

@@ -1,4 +1,3 @@
-using NotepadApp.Controls;
 using NotepadApp.Models;
 using NotepadApp.Services;
 using NotepadApp.Utility;
@@ -10,104 +9,47 @@ using Xamarin.Forms.Xaml;
 namespace NotepadApp.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         private SearchBar svNotes;
         private ListView lvNotes;
 
-        public NotesPage()
-        {
-            InitializeComponent();
-            if (LocalProfile.Password.Trim().Length == 0)
-            {
-                RichTextEditorWebView.editorWebView.BaseUrl = DependencyService.Get<IBaseUrl>().Get();
-            }
-        }
-
-        private async void lvNotes_ItemSelected(object sender, SelectedItemChangedEventArgs e)
-        {
-            if (lvNotes.SelectedItem != null)
-            {
-                bool status = RichTextEditorWebView.IsEditorReady;
-                if(status)
-                await Navigation.PushAsync(new DetailsPage(null, this, (NoteEntry)lvNotes.SelectedItem));
-
-                lvNotes.SelectedItem = null;
-            }
-        }
-
-        private async void FloatingActionButton_Clicked(object sender, EventArgs e)
-        {
-            bool status = RichTextEditorWebView.IsEditorReady;
-            if(status)
-            await Navigation.PushAsync(new DetailsPage(null, this));
-        }
-
-        private void tbPlaceholder_Clicked(object sender, EventArgs e)
-        {
-            lvNotes.SelectedItem = null;
-            lbDone.Text = "";
-            svNotes.IsVisible = !svNotes.IsVisible;
-            svNotes.Text = "";
-            svNotes.Focus();
-
-            initialUpdateList();
-            getlvLabel();
-        }
-
-        private void tbBack_Clicked(object sender, EventArgs e)
-        {
-            lvNotes.SelectedItem = null;
-            svNotes.Text = "";
-            lbDone.Text = "";
-            svNotes.IsVisible = !svNotes.IsVisible;
-            if (svNotes.IsVisible)
-            {
-                svNotes.Focus();
-            }
-            getlvLabel();
-
-        }
-
-        void svNotes_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e) => getlvLabel();
-
         private void InitializeComponent()
         {
-            SetBinding(TitleProperty, new Binding("."));
+            SetBinding(TitleProperty, new Binding("PageTitle"));
             Visual = VisualMarker.Default;
 
-            var tbPlaceholder = new ToolbarItem { Text = "", IconImageSource = "" };
-            tbPlaceholder.Clicked += tbPlaceholder_Clicked;
+            var tbPlaceholder = new ToolbarItem { Text = "Search", IconImageSource = "" };
+            tbPlaceholder.Clicked += SearchButton_Clicked;
             ToolbarItems.Add(tbPlaceholder);
 
-            var tbBack = new ToolbarItem { Text = "", IconImageSource = "" };
-            tbBack.Clicked += tbBack_Clicked;
+            var tbBack = new ToolbarItem { Text = "Help", IconImageSource = "" };
+            tbBack.Clicked += HelpButton_Clicked;
             ToolbarItems.Add(tbBack);
 
-            var tbAdd = new ToolbarItem { Text = "", IconImageSource = "" };
-            tbAdd.Clicked += FloatingActionButton_Clicked;
+            var tbAdd = new ToolbarItem { Text = "Add", IconImageSource = "" };
+            tbAdd.Clicked += AddItem_Clicked;
             ToolbarItems.Add(tbAdd);
 
             svNotes = new SearchBar
             {
-                Placeholder = "",
+                Placeholder = "Search",
                 IsVisible = false
             };
-            svNotes.TextChanged += svNotes_TextChanged;
-            svNotes.SetBinding(SearchBar.SearchCommandProperty, new Binding("."));
-            svNotes.SetBinding(SearchBar.SearchCommandParameterProperty, new Binding(".", source: svNotes));
+            svNotes.TextChanged += searchBar_TextChanged;
+            svNotes.SetBinding(SearchBar.SearchCommandProperty, new Binding("SearchNotes"));
+            svNotes.SetBinding(SearchBar.SearchCommandParameterProperty, new Binding("Text", source: svNotes));
 
             var statusTrigger = new DataTrigger(typeof(Label))
             {
-                Binding = new Binding("."),
-                Value = ""
+                Binding = new Binding("Notes.Count"),
+                Value = 0
             };
             statusTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = true });
 
             var lbStatus = new Label
             {
-                Text = "",
+                Text = "No notes",
                 FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)),
                 Padding = new Thickness(25, 10),
                 IsVisible = false
@@ -122,14 +64,40 @@ namespace NotepadApp.Views
                 IsPullToRefreshEnabled = true,
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
-            lvNotes.ItemSelected += lvNotes_ItemSelected;
-            lvNotes.SetBinding(ListView.RefreshCommandProperty, new Binding("."));
-            lvNotes.SetBinding(ListView.IsRefreshingProperty, new Binding(".", BindingMode.OneWay));
-            lvNotes.SetBinding(ListView.ItemsSourceProperty, new Binding("."));
+            lvNotes.ItemSelected += OnSelectionChanged;
+            lvNotes.SetBinding(ListView.RefreshCommandProperty, new Binding("LoadNotesCommand"));
+            lvNotes.SetBinding(ListView.IsRefreshingProperty, new Binding("IsBusy", BindingMode.OneWay));
+            lvNotes.SetBinding(ListView.ItemsSourceProperty, new Binding("Notes"));
 
             Content = new StackLayout
             {
                 Children = { svNotes, lbStatus, lvNotes }
+            };
+        }
+
+        private Cell CreateNoteCell()
+        {
+            var title = new Label { FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)) };
+            title.SetBinding(Label.TextProperty, "Title");
+
+            var age = new Label { FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)) };
+            age.SetBinding(Label.TextProperty, "Age");
+
+            var menuButton = new ImageButton { Source = "menu.png", HorizontalOptions = LayoutOptions.End, WidthRequest = 40 };
+            menuButton.Clicked += MenuBtn_Clicked;
+
+            return new ViewCell
+            {
+                View = new StackLayout
+                {
+                    Orientation = StackOrientation.Horizontal,
+                    Padding = new Thickness(15, 10),
+                    Children =
+                    {
+                        new StackLayout { Children = { title, age }, HorizontalOptions = LayoutOptions.FillAndExpand },
+                        menuButton
+                    }
+                }
             };
         }
     }

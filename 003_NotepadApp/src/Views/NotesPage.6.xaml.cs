@@ -13,7 +13,7 @@ namespace NotepadApp.Views
         void OnSynchronizeRequested(MenuPage sender)
         {
             // メモの同期を実行する
-            ey.SynchronizeNotesCommand.Execute(null);
+            ViewModel.SynchronizeNotesCommand.Execute(null);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 namespace NotepadApp.Views
 {
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         static async void ShowRatePopup(MenuPage page)
@@ -15,10 +14,9 @@ namespace NotepadApp.Views
 
         async void LoadNotesAndPromptRate()
         {
-            u();
-            if (ey.Notes.Count == 0)
-                ey.LoadNotesCommand.Execute(null);
-            if (await ey.PromptRateApp())
+            if (ViewModel.Notes.Count == 0)
+                ViewModel.LoadNotesCommand.Execute(null);
+            if (await ViewModel.PromptRateApp())
                 await PopupNavigation.Instance.PushAsync(new RateAppPage(), false);
         }
     }

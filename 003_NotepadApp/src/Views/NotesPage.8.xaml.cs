@@ -9,7 +9,6 @@ using NotepadApp.ViewModels;
 
 namespace NotepadApp.Views
 {
-    [DesignTimeVisible(false)]
     public partial class NotesPage : ContentPage
     {
         private async void OnSelectionChanged(object sender, SelectedItemChangedEventArgs e)
@@ -18,12 +17,12 @@ namespace NotepadApp.Views
             if (note == null)
                 return;
             await Navigation.PushAsync(new NoteDetailPage(new NoteDetailViewModel(note)));
-            ItemsListView.SelectedItem = null;
+            lvNotes.SelectedItem = null;
         }
 
         private async void AddItem_Clicked(object sender, EventArgs e)
         {
-            var user = dataStore.GetDefaultUser();
+            var user = ViewModel.GetDefaultUser();
             var newItem = Note.New();
             newItem.Access = user.DefaultNoteAccess;
             newItem.Type = user.DefaultNoteType;

@@ -15,9 +15,9 @@ namespace NotepadApp.Views {
 			var option = await DisplayActionSheet (CrossContext.contextVar[9], CrossContext.contextVar[10], null, options);
 
 			if (option != null && option != CrossContext.contextVar[10]) {
-				ey.SortBy = option.Contains (CrossContext.contextVar[26]) ? NoteSortBy.Title : NoteSortBy.DateModified;
+				ViewModel.SortBy = option.Contains (CrossContext.contextVar[26]) ? NoteSortBy.Title : NoteSortBy.Updated;
 
-				ey.LoadNotesCommand.Execute (null);
+				ViewModel.LoadNotesCommand.Execute (null);
 			}
 		}
 

@@ -24,82 +24,68 @@ namespace NotepadApp.Views
             SubscribeMessages();
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            LoadNotesAndPromptRate();
+        }
+
         void SubscribeMessages()
         {
             MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DisplayItemDetail, (sender, item) =>
             {
-                DisplayItemDetailHanlde(item);
+                OnShareTapped(item);
             });
 
             MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenMenuPage, (sender) =>
             {
-                if (!LocalProfile.IsElementOnPage(ToolBarIcons.Menu))
-                    return;
-                if (!Settings.IsSelectedBuildInTheme)
-                    return;
-                if (!Settings.Current.ShowMenuIcon)
-                    return;
-                var menu = new MenuPage();
-                Navigation.PushAsync(menu);
+                GoToLoginPage();
             });
 
             MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.RenameItem, (sender, item) =>
             {
-                ShowNoteTitleChangePopupAsync(item);
+                OnEditTapped(item);
             });
 
             MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DeleteItem, (sender, item) =>
             {
-                RemoveNote(item);
+                ViewModel.Delete(item);
             });
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ShowMenu, (sender) =>
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ShowMenu, OnSynchronizeRequested);
+
+            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DisplayMenu, (sender, item) =>
             {
-                if (!LocalProfile.IsElementOnPage(ToolBarIcons.Menu))
-                    return;
-                if (!Settings.IsSelectedBuildInTheme)
-                    return;
-                if (!Settings.Current.ShowMenuIcon)
-                    return;
-                var menu = new MenuPage();
-                Navigation.PushAsync(menu);
+                lvNotes.SelectedItem = null;
             });
 
-            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DisplayMenu, async (sender, item) =>
+            MessagingCenter.Subscribe<NotesViewModel>(this, MessageconstantsStrings.AddNote, (sender) =>
             {
-                await NotesPopupMenu.DismissPopup();
-                noteslist.SelectedItem = null;
-            });
-
-            MessagingCenter.Subscribe<NotesViewModel>(this, MessageconstantsStrings.AddNote, async (sender) =>
-            {
-                await AddNewNoteAsync();
+                GoToLoginAgainPage();
             });
 
             MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.RefreshNotes, (sender) =>
             {
-                if (!LocalProfile.IsElementOnPage(ToolBarIcons.RefreshNotes))
-                    return;
                 ViewModel.LoadNotesCommand.Execute(null);
             });
 
             MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.TriggerNoteContextWebSearch, (sender, item) =>
             {
-                ShowWebBrowser(sender, item);
+                DependencyService.Get<IDeviceUtility>().LongToast(item);
             });
 
             MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.TriggerNoteContextSearch, (sender, item) =>
             {
-                ShowWebBrowser(sender, item);
+                lvNotes.EndRefresh();
             });
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenSettings, OpenSettingsHandle);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenSettings, (sender) => SettingsButton_Clicked(sender, EventArgs.Empty));
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenAbout, OpenAboutHandle);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenAbout, (sender) => AboutButton_Clicked(sender, EventArgs.Empty));
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ChangeSortOrder, ChangeSortOrderHandle);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ChangeSortOrder, ShowRatePopup);
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ExitApplication, ExitApplicationHandle);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ExitApplication, (sender) => LogoutButton_OnClicked(sender, EventArgs.Empty));
         }
     }
 }

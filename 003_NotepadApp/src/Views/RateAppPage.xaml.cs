@@ -9,7 +9,6 @@ using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Events;
 
 using NotepadApp.Utility;
-using NotepadApp.Controls;
 using NotepadApp.Models;
 using NotepadApp.ViewModels;
 
@@ -58,7 +57,7 @@ namespace NotepadApp.Views
             await PopupNavigation.Instance.PopAsync();
 
             string address = "feedback@mail.example";
-            await EmailUtil.NewEmailAsync(
+            await EmailUtil.SendAsync(
                 @"Suggestions for NotePad App",
                 @"", new List<string> { address }, null);
         }

@@ -1,0 +1,7 @@
+namespace NotepadApp.Utility
+{
+    public static class FontAwesomeUtil
+    {
+        public const string Notes = "Notes";
+    }
+}
