@@ -19,6 +19,7 @@ namespace PhoneHost
         public const string Help = @"commands (name an element by its [n] as #n, or by its text: exact, else a part of it):
   tap <text|#n>                  tap a button, image button, toolbar item, tappable view, link, switch or list row
   tap <row text> > <text|#n>     tap a button or tappable view inside the list row showing <row text>
+  tap <text|#n> x<count>         tap it <count> times quickly
   type <placeholder|#n> <text>   fill an entry, editor or search bar (a search bar then searches)
   toggle <label|#n>              flip a switch (named by the label before it)
   pick <title|#n> <item>         choose a picker item
@@ -251,6 +252,10 @@ namespace PhoneHost
             {
                 case "": case "screen": break;
                 case "help": Console.WriteLine(Help); break;
+                case "tap" when System.Text.RegularExpressions.Regex.IsMatch(rest, @" x\d+$"):   // quick taps, as fast as a finger
+                    var times = rest.LastIndexOf(" x", StringComparison.Ordinal);
+                    for (var i = int.Parse(rest.Substring(times + 2)); i > 0; i--) Execute("tap " + rest.Substring(0, times));
+                    break;
                 case "tap": Tap(Find(rest, t => true, "element")); break;
                 case "toggle": Toggle((Switch)Find(rest, t => t.Element is Switch, "switch").Element); break;
                 case "select": Select(Find(rest, t => t.List != null, "list row")); break;

@@ -1,6 +1,4 @@
-using NotepadApp.Common.Enums;
 using NotepadApp.Common.Implementations;
-using NotepadApp.Common.Models;
 using NotepadApp.Common.Utilities;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
