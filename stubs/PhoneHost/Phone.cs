@@ -51,6 +51,10 @@ namespace PhoneHost
             {
                 phone.ui.Invoke(() => phone.Boot(createApp, dataDir));
                 phone.ui.WaitQuiet();
+                // The app's start callbacks have run; now the first page comes on screen.
+                phone.ui.Invoke(() => phone.ui.Idle = phone.OnIdle);
+                phone.ui.Enqueue(() => { });
+                phone.ui.WaitQuiet();
                 return phone;
             }
             catch
@@ -151,7 +155,6 @@ namespace PhoneHost
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => dialogs.Add(args));
             PopupNavigation.Instance.Pushed += OnPopupPushed;
             PopupNavigation.Instance.Popped += OnPopupPopped;
-            ui.Idle = OnIdle;
             ui.WaitsForUser = () => dialogs.Count > 0;
 
             var app = createApp();

@@ -50,6 +50,7 @@ public class AccountTests : PhoneTest
         AddNote("Before", "<p>made before signing in</p>");
         SignUp(email);
         AddNote("After", "<p>made after</p>");
+        Do("menu", "select Sync");
         Assert.All(StoredNotes(), n => Assert.False(string.IsNullOrEmpty(n.Number)));
 
         StartPhone();

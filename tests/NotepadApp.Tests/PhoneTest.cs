@@ -40,11 +40,11 @@ public abstract class PhoneTest : IDisposable
             Do("tap Later");
     }
 
-    /// <summary>Starts the app on another phone with its own data; the earlier phone is switched off.</summary>
-    protected void StartPhone()
+    /// <summary>Starts the app on another phone with its own data, or again on this one; the earlier phone is switched off.</summary>
+    protected void StartPhone(bool samePhone = false)
     {
         phone?.Dispose();
-        var dir = Path.Combine(Path.GetTempPath(), "notepad-phone-" + Guid.NewGuid().ToString("N"));
+        var dir = samePhone ? dataDirs.Last() : Path.Combine(Path.GetTempPath(), "notepad-phone-" + Guid.NewGuid().ToString("N"));
         dataDirs.Add(dir);
         Environment.SetEnvironmentVariable("NOTEPAD_API_URL", server.Url);
         phone = Phone.Start(() => new App(), dir);
@@ -74,7 +74,7 @@ public abstract class PhoneTest : IDisposable
     public void Dispose()
     {
         phone.Dispose();
-        foreach (var dir in dataDirs)
+        foreach (var dir in dataDirs.Distinct())
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 }
