@@ -58,14 +58,13 @@ namespace NotepadApp.ViewModels
 
 		public void UnsubscribeMessages()
 		{
-            MessagingCenter.Unsubscribe<NoteEditPage, NoteDetailViewModel>(this, "refreshPage");
-            MessagingCenter.Unsubscribe<NoteEditPage, NoteDetailViewModel>(this, "DetailPage");
-            MessagingCenter.Unsubscribe<NotesPage, Note>(this, "DetailPage");
-            MessagingCenter.Unsubscribe<NoteDetailPage, NoteDetailViewModel>(this, "DetailPage");
-            MessagingCenter.Unsubscribe<LoginViewModel, User>(this, "LogoutSuccess");
-            MessagingCenter.Unsubscribe<NotesPage>(this, "Login Again");
-            MessagingCenter.Unsubscribe<LoginAgainPage>(this, "Login Again");
-            MessagingCenter.Unsubscribe<NotePermissionPage, NoteDetailViewModel>(this, "openNoteEdit");
+            MessagingCenter.Unsubscribe<NoteEditPage, NoteDetailViewModel>(this, "DeleteNote");
+            MessagingCenter.Unsubscribe<NoteEditPage, NoteDetailViewModel>(this, "UpdateNote");
+            MessagingCenter.Unsubscribe<NoteDetailPage, NoteDetailViewModel>(this, "DeleteNote");
+            MessagingCenter.Unsubscribe<LoginViewModel, User>(this, ConstantValues.MSG_SIGNED_IN);
+            MessagingCenter.Unsubscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+            MessagingCenter.Unsubscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+            MessagingCenter.Unsubscribe<NotePermissionPage, NoteDetailViewModel>(this, "NoteSaved");
         }
     }
 }
