@@ -37,6 +37,9 @@ namespace PhoneHost
         readonly TextWriter originalOut = Console.Out;
         readonly List<object> dialogs = new List<object>();   // open AlertArguments and ActionSheetArguments
         List<Page> shown = new List<Page>();
+        readonly HashSet<Page> seen = new HashSet<Page>();   // every page that has been on screen
+        readonly List<Page> returning = new List<Page>();    // back on screen, Appearing still to come
+        long returnedAt;
         bool disposed;
 
         Phone() { }
@@ -207,7 +210,10 @@ namespace PhoneHost
         }
 
         // After each burst of work, as renderers would: enable new elements, raise Disappearing on the
-        // pages that went and Appearing on those that came.
+        // pages that went and Appearing on those that came. A page that comes back (a modal above it
+        // closed, or its navigation page popped) gets Appearing only after the close transition, which
+        // ends once the work the closing tap started has settled, as the quiet wait sees it, or after
+        // the quiet wait's upper bound.
         void OnIdle()
         {
             var now = new List<Page>();
@@ -215,8 +221,27 @@ namespace PhoneHost
             foreach (var root in Roots()) Prepare(root);
             var before = shown;
             shown = now;
-            foreach (var page in Enumerable.Reverse(before).Where(p => !now.Contains(p))) Guard(page.SendDisappearing);
-            foreach (var page in now.Where(p => !before.Contains(p))) Guard(page.SendAppearing);
+            foreach (var page in Enumerable.Reverse(before).Where(p => !now.Contains(p)))
+                if (!returning.Remove(page)) Guard(page.SendDisappearing);
+            foreach (var page in now.Where(p => !before.Contains(p)))
+            {
+                if (seen.Add(page)) Guard(page.SendAppearing);
+                else
+                {
+                    if (returning.Count == 0)
+                    {
+                        returnedAt = Environment.TickCount64;
+                        ui.StartTimer(TimeSpan.FromMilliseconds(UiThread.MaxWaitMs), () => false);   // an idle turn at the bound
+                    }
+                    returning.Add(page);
+                }
+            }
+            if (returning.Count > 0 && (ui.Settled || Environment.TickCount64 - returnedAt >= UiThread.MaxWaitMs))
+            {
+                var back = returning.ToList();
+                returning.Clear();
+                foreach (var page in back) Guard(page.SendAppearing);
+            }
         }
 
         void OnPopupPushed(object sender, PopupNavigationEventArgs e) => ui.Enqueue(() =>

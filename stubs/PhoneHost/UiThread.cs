@@ -61,13 +61,17 @@ namespace PhoneHost
             timer.Change(interval, Timeout.InfiniteTimeSpan);
         }
 
-        // Waits until no work has run for quietMs (continuations, timers, the app's async calls) and no
-        // async handler is still running, unless one waits for the user's answer; at most maxMs.
-        public void WaitQuiet(int quietMs = 200, int maxMs = 15000)
+        public const int MaxWaitMs = 15000;
+
+        // No async handler is still running, unless one waits for the user's answer.
+        public bool Settled => Volatile.Read(ref operations) <= 0 || WaitsForUser?.Invoke() == true;
+
+        // Waits until no work has run for quietMs (continuations, timers, the app's async calls) and the
+        // async handlers have settled; at most maxMs.
+        public void WaitQuiet(int quietMs = 200, int maxMs = MaxWaitMs)
         {
             for (var start = Environment.TickCount64; Environment.TickCount64 - start < maxMs; Thread.Sleep(10))
-                if (Volatile.Read(ref pending) == 0 && !idleDue && Environment.TickCount64 - Volatile.Read(ref lastWork) >= quietMs
-                    && (Volatile.Read(ref operations) <= 0 || WaitsForUser?.Invoke() == true))
+                if (Volatile.Read(ref pending) == 0 && !idleDue && Environment.TickCount64 - Volatile.Read(ref lastWork) >= quietMs && Settled)
                     return;
         }
 

@@ -67,7 +67,9 @@ public class NotesTests : PhoneTest
         Assert.Equal(3, StoredNotes().Count);
         Assert.DoesNotContain("One", Do("select One", "tap Delete", "answer Yes"));
 
-        Assert.DoesNotContain("Two", Do("select Two", "tap Edit", "tap Delete", "answer Yes", "back"));
+        var screen = Do("select Two", "tap Edit", "tap Delete", "answer Yes");
+        Assert.Contains("== Notes ==", screen);
+        Assert.DoesNotContain("Two", screen);
 
         Do("tap Three > menu.png", "tap Delete", "answer No");
         Assert.Single(StoredNotes());
