@@ -92,6 +92,11 @@ public class NotesTests : PhoneTest
         Assert.True(note.QuickEdit);
         Assert.Equal("letmein", note.QuickEditPassword);
         Assert.Contains("Note Password Protected | Edit | Delete | Updated:", Do("screen"));
+
+        Do("tap Edit", "tap Permissions", "toggle Public", "type Password other", "tap Cancel", "tap Save");
+        note = StoredNotes().Single();
+        Assert.Equal(NoteAccess.PasswordProtected, note.Access);
+        Assert.Equal("secret", note.Password);
     }
 
     [Fact]

@@ -13,16 +13,22 @@ namespace NotepadApp.Views
     public partial class NotePermissionPage : ContentPage
     {
         readonly NoteDetailViewModel viewModel;
+        readonly Note original;
         private bool isCreateNoteMode = false;
         public NotePermissionPage(NoteDetailViewModel viewModel)
         {
             InitializeComponent();
 
             BindingContext = this.viewModel = viewModel;
+            original = viewModel.Note.Clone();
         }
 
         private void Cancel_Clicked(object sender, EventArgs e)
         {
+            viewModel.Note.Access = original.Access;
+            viewModel.Note.Password = original.Password;
+            viewModel.Note.QuickEdit = original.QuickEdit;
+            viewModel.Note.QuickEditPassword = original.QuickEditPassword;
             Navigation.PopModalAsync();
         }
 
