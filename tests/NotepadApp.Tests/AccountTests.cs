@@ -74,7 +74,7 @@ public class AccountTests : PhoneTest
         Do("menu", "select Settings", "pick Default note type Plain Text", "pick Default access Public",
             "pick Time zone (UTC+01:00) Central European Time (Berlin)");
 
-        Assert.Contains("[phone] toast (long): Success", phone.Output);
+        Assert.Contains("[phone] toast (short): Success", phone.Output);
         var user = StoredUser();
         Assert.Equal((NoteType.PlainText, NoteAccess.Public, "Europe/Berlin"), (user.DefaultNoteType, user.DefaultNoteAccess, user.TimeZone));
         Assert.Contains("editor \"Note\"", Do("back", "tap Add"));

@@ -83,7 +83,7 @@ public class RateTests : PhoneTest
     public void TheSettingsResultShowsAsAToast()
     {
         Do("tap Later", "menu", "select Settings", "pick Default access Public");
-        Assert.Contains("[phone] toast (long): Success", phone.Output);
+        Assert.Contains("[phone] toast (short): Success", phone.Output);
     }
 
     [Fact]

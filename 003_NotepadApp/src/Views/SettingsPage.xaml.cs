@@ -37,12 +37,12 @@ namespace NotepadApp.Views
         {
             MessagingCenter.Subscribe<SettingsViewModel, string>(this, "Toast", (bindingContext, message) =>
             {
-                DependencyService.Get<IDeviceUtility>().LongToast(message);
+                DependencyService.Get<IDeviceUtility>().ShortToast(message);
             });
 
             MessagingCenter.Subscribe<SettingsViewModel, string>(this, "LongToast", (bindingContext, message) =>
             {
-                DependencyService.Get<IDeviceUtility>().ShortToast(message);
+                DependencyService.Get<IDeviceUtility>().LongToast(message);
             });
 
             MessagingCenter.Subscribe<SettingsViewModel>(this, "FinishAndOpenSignInPage", 
