@@ -54,7 +54,7 @@ namespace NotepadApp.Services
             }
             else
             {
-                var error = JsonConvert.DeserializeObject<Error>(result).message;
+                var error = JsonConvert.DeserializeObject<Error>(result)?.message ?? response.ReasonPhrase;
                 throw new BadRequestException(error);
             }
         }
@@ -81,7 +81,7 @@ namespace NotepadApp.Services
             {
                 var error = await response.Content.ReadAsStringAsync();
 
-                throw new BadRequestException(JsonConvert.DeserializeObject<Error>(error).message);
+                throw new BadRequestException(JsonConvert.DeserializeObject<Error>(error)?.message ?? response.ReasonPhrase);
             }
 
             throw new WebApiException($"WebApi error: {response.StatusCode}, {response.ReasonPhrase}");
@@ -108,7 +108,7 @@ namespace NotepadApp.Services
             }
             else
             {
-                var error = JsonConvert.DeserializeObject<Error>(result).message;
+                var error = JsonConvert.DeserializeObject<Error>(result)?.message ?? response.ReasonPhrase;
                 throw new BadRequestException(error);
             }
         }
@@ -135,7 +135,7 @@ namespace NotepadApp.Services
             {
                 var error = await response.Content.ReadAsStringAsync();
 
-                throw new BadRequestException(JsonConvert.DeserializeObject<Error>(error).message);
+                throw new BadRequestException(JsonConvert.DeserializeObject<Error>(error)?.message ?? response.ReasonPhrase);
             }
 
             throw new WebApiException($"WebApi error: {response.StatusCode}, {response.ReasonPhrase}");
