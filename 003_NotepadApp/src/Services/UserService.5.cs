@@ -12,8 +12,7 @@ namespace NotepadApp.Services
             var settingsUser = await GetDefaultUserAsync();
             settingsUser.Email = webUser.Email;
             settingsUser.Number = webUser.Number;
-            TimeZoneConverter.TZConvert.TryWindowsToIana(webUser.TimeZone, out string windowsTimeZone);
-            settingsUser.TimeZone = windowsTimeZone;
+            settingsUser.TimeZone = TimeZoneConverter.TZConvert.TryWindowsToIana(webUser.TimeZone, out string windowsTimeZone) ? windowsTimeZone : webUser.TimeZone;
             settingsUser.DefaultNoteAccess = webUser.DefaultNoteAccess;
             settingsUser.ApiToken = webUser.ApiToken;
             settingsUser.ApiTokenExpiration = webUser.ApiTokenExpiration;
