@@ -12,8 +12,8 @@ public class NoteWebView : WebView
     {
         if (e.Url.ToLower().StartsWith("http://") || e.Url.ToLower().StartsWith("https://"))
         {
-			await Launcher.OpenAsync(new Uri(e.Url));
             e.Cancel = true;
+			await Launcher.OpenAsync(new Uri(e.Url));
         }
     }
 }
