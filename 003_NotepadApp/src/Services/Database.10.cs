@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace NotepadApp.Services
 {
-    public class Database
+    public partial class Database
     {
 
         SQLiteAsyncConnection db;
@@ -33,7 +33,7 @@ namespace NotepadApp.Services
 
         public async Task<int> Save(User user)
         {
-            return user.ID != 0 ? await db.UpdateAsync(user) : await db.InsertAsync(user);
+            return user.Id != 0 ? await db.UpdateAsync(user) : await db.InsertAsync(user);
         }
     }
 }

@@ -5,7 +5,7 @@ using NotepadApp.Models;
 
 namespace NotepadApp.Services
 {
-    public class Database
+    public partial class Database
     {
         SQLiteAsyncConnection _database;
 

@@ -109,7 +109,7 @@ namespace NotepadApp.Services
             {
                 var currentPageObject = _navigation.Navigation.NavigationStack[_navigation.Navigation.NavigationStack.Count - 1];
 
-                if (_pages[currentPageObject.GetType()] != pageKey)
+                if (_pages[currentPageObject.GetType()] != pageKey && _navigation.Navigation.NavigationStack.Count > 1)
                 {
                     await _navigation.PopAsync(shouldAnimate);
                     pagesRemoved++;
