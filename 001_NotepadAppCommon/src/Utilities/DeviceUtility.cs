@@ -31,8 +31,8 @@ public class DeviceUtility : IDeviceUtility
             intent.AddFlags(ActivityFlags.NoHistory);
             intent.AddFlags(ActivityFlags.MultipleTask);
             intent.AddFlags(ActivityFlags.NewDocument);
-            intent.SetFlags(ActivityFlags.ClearTop);
-            intent.SetFlags(ActivityFlags.NewTask);
+            intent.AddFlags(ActivityFlags.ClearTop);
+            intent.AddFlags(ActivityFlags.NewTask);
             // The NewTask flag must be set because the activity is started from the application
             // context rather than from an activity.
             Android.App.Application.Context.StartActivity(intent);
@@ -51,8 +51,8 @@ public class DeviceUtility : IDeviceUtility
             intent.AddFlags(ActivityFlags.NoHistory);
             intent.AddFlags(ActivityFlags.MultipleTask);
             intent.AddFlags(ActivityFlags.NewDocument);
-            intent.SetFlags(ActivityFlags.ClearTop);
-            intent.SetFlags(ActivityFlags.NewTask);
+            intent.AddFlags(ActivityFlags.ClearTop);
+            intent.AddFlags(ActivityFlags.NewTask);
             Android.App.Application.Context.StartActivity(intent);
         }
         catch (Exception ex)

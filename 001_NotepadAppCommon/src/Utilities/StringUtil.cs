@@ -124,6 +124,7 @@ public class StringUtil
                 if (count > 0)
                 {
                     builder.Append(value, startIndex, count);
+                    startIndex = i;
                     count = 0;
                 }
 
