@@ -13,15 +13,15 @@ namespace NotepadApp
         public const string TITLE_LOGOUT = "Logout";
         public const string TITLE_RATE_APP = "Rate App";
 
-        public const string MSG_OPEN_MY_NOTES_TITLE = ViewModels.Messages.MenuMyNotes;
+        public const string MSG_OPEN_MY_NOTES = ViewModels.Messages.MenuMyNotes;
         public const string MSG_OPEN_LOGIN_PAGE = ViewModels.Messages.MenuLogin;
-        public const string MSG_SYNC_DATA_TITLE = ViewModels.Messages.MenuSync;
+        public const string MSG_SYNC_DATA = ViewModels.Messages.MenuSync;
         public const string MSG_GO_TO_SETTINGS_PAGE = ViewModels.Messages.MenuSettings;
-        public const string MSG_OPEN_ABOUT_PAGE_TITLE = ViewModels.Messages.MenuAbout;
-        public const string MSG_SIGNED_OUT_TITLE = ViewModels.Messages.MenuLogout;
-        public const string MSG_RATE_APP_TITLE = ViewModels.Messages.MenuRateApp;
+        public const string MSG_OPEN_ABOUT_PAGE = ViewModels.Messages.MenuAbout;
+        public const string MSG_LOGOUT = ViewModels.Messages.MenuLogout;
+        public const string MSG_RATE_APP = ViewModels.Messages.MenuRateApp;
 
         public const string MSG_SIGNED_IN = ViewModels.Messages.LoggedIn;
-        public const string MSG_SYNC_NOTE_BACK_TO_MENU = ViewModels.Messages.Logout;
+        public const string MSG_SIGNED_OUT = ViewModels.Messages.Logout;
     }
 }

@@ -7,20 +7,20 @@ namespace NotepadApp
     public static class MessageconstantsStrings
     {
         public const string DeleteItem = "NotesPopupMenu: DeleteItem";
-        public const string DisplayItemDetail = "NotesPopupMenu: ShareItem";
-        public const string RenameItem = "NotesPopupMenu: BookmarkItem";
-        public const string DisplayMenu = "NotesPopupMenu: NotesColorsChanged";
+        public const string ShareItem = "NotesPopupMenu: ShareItem";
+        public const string BookmarkItem = "NotesPopupMenu: BookmarkItem";
+        public const string ColorsItem = "NotesPopupMenu: NotesColorsChanged";
 
-        public const string RefreshNotes = ConstantValues.MSG_OPEN_MY_NOTES_TITLE;
-        public const string OpenMenuPage = ConstantValues.MSG_OPEN_LOGIN_PAGE;
-        public const string ShowMenu = ConstantValues.MSG_SYNC_DATA_TITLE;
+        public const string RefreshNotes = ConstantValues.MSG_OPEN_MY_NOTES;
+        public const string OpenLoginPage = ConstantValues.MSG_OPEN_LOGIN_PAGE;
+        public const string SyncNotes = ConstantValues.MSG_SYNC_DATA;
         public const string OpenSettings = ConstantValues.MSG_GO_TO_SETTINGS_PAGE;
-        public const string OpenAbout = ConstantValues.MSG_OPEN_ABOUT_PAGE_TITLE;
-        public const string ExitApplication = ConstantValues.MSG_SIGNED_OUT_TITLE;
-        public const string ChangeSortOrder = ConstantValues.MSG_RATE_APP_TITLE;
+        public const string OpenAbout = ConstantValues.MSG_OPEN_ABOUT_PAGE;
+        public const string Logout = ConstantValues.MSG_LOGOUT;
+        public const string RateApp = ConstantValues.MSG_RATE_APP;
 
-        public const string TriggerNoteContextSearch = ViewModels.Constants.FinishedGettingNotes;
-        public const string TriggerNoteContextWebSearch = ViewModels.Constants.Unsuccessful;
-        public const string AddNote = ViewModels.Constants.Unauthorized;
+        public const string FinishedGettingNotes = ViewModels.Constants.FinishedGettingNotes;
+        public const string LoadNotesFailed = ViewModels.Constants.Unsuccessful;
+        public const string Unauthorized = ViewModels.Constants.Unauthorized;
     }
 }

@@ -31,21 +31,21 @@ namespace NotepadApp.ViewModels
 
 		private void LoadMenu(){
 			MenuItems.Clear();
-			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.MyNotes, Message = ConstantValues.MSG_OPEN_MY_NOTES_TITLE, Title = ConstantValues.TITLE_MY_NOTES, CanPersist = true });
+			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.MyNotes, Message = ConstantValues.MSG_OPEN_MY_NOTES, Title = ConstantValues.TITLE_MY_NOTES, CanPersist = true });
 			if (_user.IsLocalUser)
 				MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Login, Message = ConstantValues.MSG_OPEN_LOGIN_PAGE, Title = ConstantValues.TITLE_LOGIN, CanPersist = false});
 			else
-				MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Sync, Message = ConstantValues.MSG_SYNC_DATA_TITLE, Title = ConstantValues.TITLE_SYNC_DATA, CanPersist = false });
+				MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Sync, Message = ConstantValues.MSG_SYNC_DATA, Title = ConstantValues.TITLE_SYNC_DATA, CanPersist = false });
 			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Settings, Message = ConstantValues.MSG_GO_TO_SETTINGS_PAGE, Title = ConstantValues.TITLE_SETTINGS, CanPersist = false });
-			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.About, Message = ConstantValues.MSG_OPEN_ABOUT_PAGE_TITLE, Title = ConstantValues.TITLE_ABOUT, CanPersist = false});
+			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.About, Message = ConstantValues.MSG_OPEN_ABOUT_PAGE, Title = ConstantValues.TITLE_ABOUT, CanPersist = false});
 			if (!_user.IsLocalUser)
-				MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Logout, Message = ConstantValues.MSG_SIGNED_OUT_TITLE, Title = ConstantValues.TITLE_LOGOUT, CanPersist = false });
-			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.RateApp, Message = ConstantValues.MSG_RATE_APP_TITLE, Title = ConstantValues.TITLE_RATE_APP, CanPersist = false });
+				MenuItems.Add(new MainMenuItem() { Id = MenuItemType.Logout, Message = ConstantValues.MSG_LOGOUT, Title = ConstantValues.TITLE_LOGOUT, CanPersist = false });
+			MenuItems.Add(new MainMenuItem() { Id = MenuItemType.RateApp, Message = ConstantValues.MSG_RATE_APP, Title = ConstantValues.TITLE_RATE_APP, CanPersist = false });
 		}
 
 		private void SubscribeMessages()
 		{
-			MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, async (sender) => {
+			MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SIGNED_OUT, async (sender) => {
 				User = await UserSvc.ResetDefaultUserAsync();
 				LoadMenu();
 			});
@@ -56,7 +56,7 @@ namespace NotepadApp.ViewModels
 				LoadMenu();
 			});
 
-			MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, async (sender) =>
+			MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT, async (sender) =>
 			{
 				User = await UserSvc.ResetDefaultUserAsync();
 				LoadMenu();
@@ -64,9 +64,9 @@ namespace NotepadApp.ViewModels
 		}
 		public void UnsubscribeMessages()
 		{
-			MessagingCenter.Unsubscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+			MessagingCenter.Unsubscribe<NotesPage>(this, ConstantValues.MSG_SIGNED_OUT);
 			MessagingCenter.Unsubscribe<LoginViewModel, User>(this, ConstantValues.MSG_SIGNED_IN);
-			MessagingCenter.Unsubscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+			MessagingCenter.Unsubscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT);
 		}
 	}
 }

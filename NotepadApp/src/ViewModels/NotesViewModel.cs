@@ -43,12 +43,12 @@ namespace NotepadApp.ViewModels
 
             MessagingCenter.Subscribe<LoginViewModel, User>(this, ConstantValues.MSG_SIGNED_IN, OnLoginSuccess);
 
-            MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, (s) =>
+            MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SIGNED_OUT, (s) =>
             {
                 DeleteNote();
             });
 
-            MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU, (s) => DeleteNote());
+            MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT, (s) => DeleteNote());
 
             MessagingCenter.Subscribe<NotePermissionPage, NoteDetailViewModel>(this, "NoteSaved", (s, args) =>
             {
@@ -62,8 +62,8 @@ namespace NotepadApp.ViewModels
             MessagingCenter.Unsubscribe<NoteEditPage, NoteDetailViewModel>(this, "UpdateNote");
             MessagingCenter.Unsubscribe<NoteDetailPage, NoteDetailViewModel>(this, "DeleteNote");
             MessagingCenter.Unsubscribe<LoginViewModel, User>(this, ConstantValues.MSG_SIGNED_IN);
-            MessagingCenter.Unsubscribe<NotesPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
-            MessagingCenter.Unsubscribe<LoginAgainPage>(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+            MessagingCenter.Unsubscribe<NotesPage>(this, ConstantValues.MSG_SIGNED_OUT);
+            MessagingCenter.Unsubscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT);
             MessagingCenter.Unsubscribe<NotePermissionPage, NoteDetailViewModel>(this, "NoteSaved");
         }
     }

@@ -28,7 +28,7 @@ namespace NotepadApp.Views
                 return;
             }
 
-            MessagingCenter.Send(this, ConstantValues.MSG_SYNC_NOTE_BACK_TO_MENU);
+            MessagingCenter.Send(this, ConstantValues.MSG_SIGNED_OUT);
         }
 
         private async void GoToLoginAgainPage()

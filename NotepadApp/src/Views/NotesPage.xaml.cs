@@ -32,17 +32,17 @@ namespace NotepadApp.Views
 
         void SubscribeMessages()
         {
-            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DisplayItemDetail, (sender, item) =>
+            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.ShareItem, (sender, item) =>
             {
                 OnShareTapped(item);
             });
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenMenuPage, (sender) =>
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenLoginPage, (sender) =>
             {
                 GoToLoginPage();
             });
 
-            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.RenameItem, (sender, item) =>
+            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.BookmarkItem, (sender, item) =>
             {
                 OnEditTapped(item);
             });
@@ -52,14 +52,14 @@ namespace NotepadApp.Views
                 ViewModel.Delete(item);
             });
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ShowMenu, OnSynchronizeRequested);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.SyncNotes, OnSynchronizeRequested);
 
-            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.DisplayMenu, (sender, item) =>
+            MessagingCenter.Subscribe<NotesPopupMenu, Note>(this, MessageconstantsStrings.ColorsItem, (sender, item) =>
             {
                 lvNotes.SelectedItem = null;
             });
 
-            MessagingCenter.Subscribe<NotesViewModel>(this, MessageconstantsStrings.AddNote, (sender) =>
+            MessagingCenter.Subscribe<NotesViewModel>(this, MessageconstantsStrings.Unauthorized, (sender) =>
             {
                 GoToLoginAgainPage();
             });
@@ -69,12 +69,12 @@ namespace NotepadApp.Views
                 ViewModel.LoadNotesCommand.Execute(null);
             });
 
-            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.TriggerNoteContextWebSearch, (sender, item) =>
+            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.LoadNotesFailed, (sender, item) =>
             {
                 DependencyService.Get<IDeviceUtility>().LongToast(item);
             });
 
-            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.TriggerNoteContextSearch, (sender, item) =>
+            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.FinishedGettingNotes, (sender, item) =>
             {
                 lvNotes.EndRefresh();
             });
@@ -83,9 +83,9 @@ namespace NotepadApp.Views
 
             MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.OpenAbout, (sender) => AboutButton_Clicked(sender, EventArgs.Empty));
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ChangeSortOrder, ShowRatePopup);
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.RateApp, ShowRatePopup);
 
-            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.ExitApplication, (sender) => LogoutButton_OnClicked(sender, EventArgs.Empty));
+            MessagingCenter.Subscribe<MenuPage>(this, MessageconstantsStrings.Logout, (sender) => LogoutButton_OnClicked(sender, EventArgs.Empty));
         }
     }
 }
