@@ -13,17 +13,17 @@ namespace NotepadApp
 {
     public partial class App : Application
     {
-        public static string SqlLiteDb => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "notepad.db3");
+        public static string SQLiteDbPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "notepad.db3");
 
         /// <summary>
         /// The notes web service; the environment variable NOTEPAD_API_URL points the app at another server.
         /// </summary>
         public static string NotepadWebApiUrl => (Environment.GetEnvironmentVariable("NOTEPAD_API_URL") ?? UrlConstants.ProductionApiUrl).TrimEnd('/');
 
-        public const string AppNameConfigKey = "NotePad";
+        public const string AppName = "NotePad";
         public const string AppUrlHttps = "https://notes.example/";
-        public const string SupportEmailSubjectConfigKey = "NotePad Support";
-        public const string SupportEmailAddressConfigKey = "support@mail.example";
+        public const string SupportEmailSubject = "NotePad Support";
+        public const string SupportEmailAddress = "support@mail.example";
 
         public App()
         {
@@ -35,7 +35,7 @@ namespace NotepadApp
             DependencyService.RegisterSingleton<INoteService>(new NoteService());
             DependencyService.RegisterSingleton<IDeviceUtility>(new DeviceUtility());
 
-            DependencyService.Get<ISQLiteDBService>().InitializeDatabase(SqlLiteDb);
+            DependencyService.Get<ISQLiteDBService>().InitializeDatabase(SQLiteDbPath);
 
             MainPage = new MainPage();
         }

@@ -15,9 +15,9 @@ namespace NotepadApp.Services
         /// 获取指定编号的笔记
         /// </summary>
         /// <returns></returns>
-        public async Task<Note> CreateNote(string num)
+        public async Task<Note> GetNoteByNumber(string number)
         {
-            return await _connection.Table<Note>().FirstOrDefaultAsync(n => n.Number == num);
+            return await _connection.Table<Note>().FirstOrDefaultAsync(n => n.Number == number);
         }
 
         /// <summary>

@@ -18,9 +18,7 @@ namespace NotepadApp.Services
 
         public async Task<Note> GetNoteById(int id)
         {
-            var note = await database.Table<Note>().FirstOrDefaultAsync(album => album.Id == id);
-
-            return note;
+            return await database.Table<Note>().FirstOrDefaultAsync(note => note.Id == id);
         }
     }
 }

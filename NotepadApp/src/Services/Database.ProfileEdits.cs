@@ -4,19 +4,19 @@ using NotepadApp.Models;
 namespace NotepadApp.Services {
     public partial class Database {
         public async Task<LocalProfile> CreateLocalProfile(LocalProfile p) {
-            int result = await this.conn.InsertAsync((object)p);
+            int result = await this.conn.InsertAsync(p);
             if (result > 0)
                 return p;
             return null;
         }
         public async Task<LocalProfile> UpdateLocalProfile(LocalProfile p) {
-            int result = await this.conn.UpdateAsync((object)p);
+            int result = await this.conn.UpdateAsync(p);
             if (result > 0)
                 return p;
             return null;
         }
-        public async Task<int> DeleteLocalPorfile(LocalProfile p) {
-            return await this.conn.DeleteAsync((object)p);
+        public async Task<int> DeleteLocalProfile(LocalProfile p) {
+            return await this.conn.DeleteAsync(p);
         }
     }
 }

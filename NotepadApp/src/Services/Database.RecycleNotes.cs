@@ -66,9 +66,7 @@ namespace NotepadApp.Services
 
         public async Task<RecycleNote> GetRecycleNoteAsync(int id)
         {
-            RecycleNote GetRecycleNote;
-            GetRecycleNote = await RecycleNoteTable.FirstOrDefaultAsync(x => x.Id == id);
-            return GetRecycleNote;
+            return await RecycleNoteTable.FirstOrDefaultAsync(x => x.Id == id);
         }
     }
 }

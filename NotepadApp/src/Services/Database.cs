@@ -11,7 +11,7 @@ namespace NotepadApp.Services
 
         public Database()
         {
-            _database = new SQLiteAsyncConnection(App.SqlLiteDb);
+            _database = new SQLiteAsyncConnection(App.SQLiteDbPath);
             _database.CreateTableAsync<User>().Wait();
             _database.CreateTableAsync<LocalProfile>().Wait();
             _database.CreateTableAsync<Note>().Wait();

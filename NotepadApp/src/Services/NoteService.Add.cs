@@ -16,8 +16,7 @@ namespace NotepadApp.Services
 			if (string.IsNullOrEmpty(note.Title))
 				note.Title = string.Format("Untitled {0}", DateTime.Now);
 
-			var result = await database.AddNoteAsync(note);
-			return result;
+			return await database.AddNoteAsync(note);
 		}
 	}
 }

@@ -48,9 +48,7 @@ namespace NotepadApp.Services
 
             if (response.IsSuccessStatusCode)
             {
-                var loginResponse = JsonConvert.DeserializeObject<User>(result);
-
-                return loginResponse;
+                return JsonConvert.DeserializeObject<User>(result);
             }
             else
             {
@@ -69,9 +67,7 @@ namespace NotepadApp.Services
             if (response.IsSuccessStatusCode)
             {
                 var result = await response.Content.ReadAsStringAsync();
-                var loginResponse = JsonConvert.DeserializeObject<User>(result);
-
-                return loginResponse;
+                return JsonConvert.DeserializeObject<User>(result);
             }
             else if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
             {
@@ -102,9 +98,7 @@ namespace NotepadApp.Services
 
             if (response.IsSuccessStatusCode)
             {
-                var registerResponse = JsonConvert.DeserializeObject<User>(result);
-
-                return registerResponse;
+                return JsonConvert.DeserializeObject<User>(result);
             }
             else
             {
@@ -122,10 +116,8 @@ namespace NotepadApp.Services
 
             if (response.IsSuccessStatusCode)
             {
-                var r = await response.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<SynchronizationDto>(r);
-
-                return result;
+                var result = await response.Content.ReadAsStringAsync();
+                return JsonConvert.DeserializeObject<SynchronizationDto>(result);
             }
             else if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
             {

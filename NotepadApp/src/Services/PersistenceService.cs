@@ -27,8 +27,7 @@ namespace NotepadApp.Services
             }
             else
             {
-                var value = JsonSerializer.Deserialize<T>(serializedValue);
-                return value;
+                return JsonSerializer.Deserialize<T>(serializedValue);
             }
         }
 

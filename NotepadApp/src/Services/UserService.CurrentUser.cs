@@ -12,7 +12,7 @@ namespace NotepadApp.Services
             var settingsUser = await GetDefaultUserAsync();
             settingsUser.Email = webUser.Email;
             settingsUser.Number = webUser.Number;
-            settingsUser.TimeZone = TimeZoneConverter.TZConvert.TryWindowsToIana(webUser.TimeZone, out string windowsTimeZone) ? windowsTimeZone : webUser.TimeZone;
+            settingsUser.TimeZone = TimeZoneConverter.TZConvert.TryWindowsToIana(webUser.TimeZone, out string ianaTimeZone) ? ianaTimeZone : webUser.TimeZone;
             settingsUser.DefaultNoteAccess = webUser.DefaultNoteAccess;
             settingsUser.ApiToken = webUser.ApiToken;
             settingsUser.ApiTokenExpiration = webUser.ApiTokenExpiration;

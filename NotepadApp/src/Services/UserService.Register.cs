@@ -20,9 +20,9 @@ namespace NotepadApp.Services
                 newUser.TimeZone = windowsTimeZone;
             }
 
-            var cancelUser = await _webApiClient.RegisterAsync(newUser);
+            var registeredUser = await _webApiClient.RegisterAsync(newUser);
 
-            return await GetCurrentUserAsync(cancelUser);
+            return await GetCurrentUserAsync(registeredUser);
         }
     }
 }

@@ -16,14 +16,14 @@ namespace NotepadApp.ViewModels
 
         public AboutViewModel()
         {
-            PageTitle = App.AppNameConfigKey;
+            PageTitle = App.AppName;
             _openWebCommand = new Command(async () => await Xamarin.Essentials.Launcher.OpenAsync(App.AppUrlHttps));
             _emailSupportCommand = new Command(OnSupport);
         }
 
         async Task SendSupportEmail()
         {
-            await EmailUtil.SendAsync(App.SupportEmailSubjectConfigKey, "", new List<string> { App.SupportEmailAddressConfigKey }, null);
+            await EmailUtil.SendAsync(App.SupportEmailSubject, "", new List<string> { App.SupportEmailAddress }, null);
         }
 
         public ICommand OpenWebCommand => _openWebCommand;

@@ -10,10 +10,10 @@ namespace NotepadApp.ViewModels
 {
     public partial class NotesViewModel : BaseViewModel
     {
-        private async void DeleteNote(NoteDetailViewModel note)
+        private async void DeleteNote(NoteDetailViewModel noteDetail)
         {
-            await NoteSvc.DeleteNoteAsync(note.Note.Id);
-            Notes.Remove(Notes.FirstOrDefault((Note n) => n.Id == note.Note.Id));
+            await NoteSvc.DeleteNoteAsync(noteDetail.Note.Id);
+            Notes.Remove(Notes.FirstOrDefault(n => n.Id == noteDetail.Note.Id));
             await NoteSvc.SynchronizeNotesSilentAsync();
         }
     }

@@ -12,7 +12,7 @@ namespace NotepadApp.ViewModels
 {
     public partial class NotesViewModel : BaseViewModel
     {
-        public async void DisplayNoteDetail(NoteDetailViewModel noteDetail)
+        public async void SaveNotePermission(NoteDetailViewModel noteDetail)
         {
             var note = Notes.FirstOrDefault(n => n.Id == noteDetail.Note.Id);
             if (note != null)
@@ -28,7 +28,7 @@ namespace NotepadApp.ViewModels
             }
         }
 
-        public async void DeleteNote()
+        public async void DeleteAllNotes()
         {
             await NoteSvc.DeleteAllDataAsync();
             Notes.Clear();

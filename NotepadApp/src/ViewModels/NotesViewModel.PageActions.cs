@@ -4,8 +4,7 @@ namespace NotepadApp.ViewModels {
     public partial class NotesViewModel : BaseViewModel {
         public async Task<bool> OnBackBtnPressed() {
             if (Notes.Count >= 10) {
-                var response = await UserSvc.PromptRateApp();
-                return response;
+                return await UserSvc.PromptRateApp();
             }
             return false;
         }

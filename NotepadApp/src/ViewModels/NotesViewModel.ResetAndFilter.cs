@@ -14,13 +14,13 @@ namespace NotepadApp.ViewModels
 {
     public partial class NotesViewModel : BaseViewModel
     {
-        async void f()
+        async void DeleteAllNotes()
         {
             await NoteSvc.DeleteAllDataAsync();
             Notes.Clear();
         }
 
-        async void c(string filterText)
+        async void ApplyFilter(string filterText)
         {
             await b();
             Filter = filterText;

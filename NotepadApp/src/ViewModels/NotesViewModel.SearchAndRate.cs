@@ -42,16 +42,12 @@ namespace NotepadApp.ViewModels
         }
         public User GetDefaultUser()
         {
-            var user = UserSvc.GetDefaultUser();
-
-            return user;
+            return UserSvc.GetDefaultUser();
         }
 
         public async Task<bool> PromptRateApp()
         {
-            var result = await UserSvc.PromptRateApp();
-
-            return result;
+            return await UserSvc.PromptRateApp();
         }
 
     }

@@ -29,9 +29,9 @@ namespace NotepadApp.ViewModels
 
 		void SubscribeMessages()
 		{
-            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "DeleteNote", (s, importItem) =>
+            MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "DeleteNote", (s, viewModel) =>
             {
-                ActionDelete(importItem);
+                ActionDelete(viewModel);
             });
 
             MessagingCenter.Subscribe<NoteEditPage, NoteDetailViewModel>(this, "UpdateNote", (s, args) => ActionSave(args));
@@ -45,14 +45,14 @@ namespace NotepadApp.ViewModels
 
             MessagingCenter.Subscribe<NotesPage>(this, ConstantValues.MSG_SIGNED_OUT, (s) =>
             {
-                DeleteNote();
+                DeleteAllNotes();
             });
 
-            MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT, (s) => DeleteNote());
+            MessagingCenter.Subscribe<LoginAgainPage>(this, ConstantValues.MSG_SIGNED_OUT, (s) => DeleteAllNotes());
 
             MessagingCenter.Subscribe<NotePermissionPage, NoteDetailViewModel>(this, "NoteSaved", (s, args) =>
             {
-                DisplayNoteDetail(args);
+                SaveNotePermission(args);
             });
         }
 
