@@ -40,7 +40,7 @@ public class User
     /// </summary>
     public NoteAccess DefaultNoteAccess { get { return _defaultNoteAccess != 0 ? _defaultNoteAccess : NoteAccess.Private; } set { _defaultNoteAccess = value; } }
     private NoteType _defaultNoteType;
-    public NoteType DefaultNoteType { get { return _defaultNoteType != 0 ? _defaultNoteType : NoteType.RichText; } set { _defaultNoteType = value; } }
+    public NoteType DefaultNoteType { get { return _defaultNoteType != NoteType.Unknown ? _defaultNoteType : NoteType.RichText; } set { _defaultNoteType = value; } }
     public string ApiToken { get; set; }
     public DateTime ApiTokenExpiration { get; set; }
     public DateTime LastSyncDeviceTime { get; set; }

@@ -93,8 +93,7 @@ public class DateTimeUtil
 
         try
         {
-            var parsedDatetime = TimeZoneInfo.ConvertTimeToUtc((DateTime)datetime, TimeZoneInfo.FindSystemTimeZoneById(timezone));
-            return parsedDatetime;
+            return TimeZoneInfo.ConvertTimeToUtc((DateTime)datetime, TimeZoneInfo.FindSystemTimeZoneById(timezone));
         }
         catch
         {

@@ -172,10 +172,7 @@ public class StringUtil
                         case 'u':
                             if (i < value.Length - 5)
                             {
-                                var hexNumberStyle = NumberStyles.HexNumber;
-                                var cultureInfo = CultureInfo.InvariantCulture;
-
-                                if (int.TryParse(value.Substring(i + 2, 4), hexNumberStyle, cultureInfo, out var unicodeValue))
+                                if (int.TryParse(value.Substring(i + 2, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var unicodeValue))
                                 {
                                     unescapedChar = (char)unicodeValue;
                                     // Skips the four digits here; the shared i++ below then skips

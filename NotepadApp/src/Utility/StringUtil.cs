@@ -47,7 +47,7 @@ namespace NotepadApp.Utility
             return c == '\u0085' || c == 0x2028 || c == 0x2029;
         }
 
-        private static void JavaScriptStringEncodeAppendNewLine(StringBuilder b, char c)
+        private static void AppendCharAsUnicodeJavaScript(StringBuilder b, char c)
         {
             b.Append(@"\u");
             b.Append(((int)c).ToString(@"x4", CultureInfo.InvariantCulture));
@@ -111,10 +111,10 @@ namespace NotepadApp.Utility
                             break;
                         case '\v':
                             // \v is written as \u000b
-                            JavaScriptStringEncodeAppendNewLine(b, c);
+                            AppendCharAsUnicodeJavaScript(b, c);
                             break;
                         default:
-                            JavaScriptStringEncodeAppendNewLine(b, c);
+                            AppendCharAsUnicodeJavaScript(b, c);
                             break;
                     }
                 }

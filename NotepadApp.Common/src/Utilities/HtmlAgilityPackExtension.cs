@@ -57,14 +57,14 @@ namespace NotepadApp.Utility
 
         public static string ToPlainText(this HtmlDocument doc)
         {
-            HtmlAgilityPackExtension.TextState state = HtmlAgilityPackExtension.TextState.StartLine;
+            TextState state = TextState.StartLine;
             StringBuilder builder = new StringBuilder();
-            HtmlAgilityPackExtension.AppendNodes(builder, ref state, new HtmlNode[] { doc.DocumentNode });
+            AppendNodes(builder, ref state, new HtmlNode[] { doc.DocumentNode });
 
             return builder.ToString();
         }
 
-        private static void AppendNodes(StringBuilder builder, ref HtmlAgilityPackExtension.TextState state, IEnumerable<HtmlNode> nodes)
+        private static void AppendNodes(StringBuilder builder, ref TextState state, IEnumerable<HtmlNode> nodes)
         {
             HtmlTextNode textNode;
 
@@ -76,28 +76,28 @@ namespace NotepadApp.Utility
                     if (name == k.a(7504))
                     {
                         builder.AppendLine();
-                        state = HtmlAgilityPackExtension.TextState.StartLine;
+                        state = TextState.StartLine;
                     }
-                    else if (!HtmlAgilityPackExtension.HiddenTags.Contains(name))
+                    else if (!HiddenTags.Contains(name))
                     {
-                        if (HtmlAgilityPackExtension.InlineTags.Contains(name))
+                        if (InlineTags.Contains(name))
                         {
-                            HtmlAgilityPackExtension.AppendNodes(builder, ref state, node.ChildNodes);
+                            AppendNodes(builder, ref state, node.ChildNodes);
                         }
                         else
                         {
-                            if (state != HtmlAgilityPackExtension.TextState.StartLine)
+                            if (state != TextState.StartLine)
                             {
                                 builder.AppendLine();
-                                state = HtmlAgilityPackExtension.TextState.StartLine;
+                                state = TextState.StartLine;
                             }
 
-                            HtmlAgilityPackExtension.AppendNodes(builder, ref state, node.ChildNodes);
+                            AppendNodes(builder, ref state, node.ChildNodes);
 
-                            if (state != HtmlAgilityPackExtension.TextState.StartLine)
+                            if (state != TextState.StartLine)
                             {
                                 builder.AppendLine();
-                                state = HtmlAgilityPackExtension.TextState.StartLine;
+                                state = TextState.StartLine;
                             }
                         }
                     }
@@ -106,43 +106,41 @@ namespace NotepadApp.Utility
                 {
                     textNode = (HtmlTextNode)node;
 
-                    HtmlAgilityPackExtension.AppendChars(builder, ref state, HtmlEntity.DeEntitize(textNode.Text).ToCharArray());
+                    AppendChars(builder, ref state, HtmlEntity.DeEntitize(textNode.Text).ToCharArray());
                 }
             }
         }
 
-        private static void AppendChars(StringBuilder builder, ref HtmlAgilityPackExtension.TextState state, params char[] chars)
+        private static void AppendChars(StringBuilder builder, ref TextState state, params char[] chars)
         {
-            char[] array = chars;
-
-            for (int index = 0; index < array.Length; index++)
+            for (int index = 0; index < chars.Length; index++)
             {
-                char ch = array[index];
+                char ch = chars[index];
 
                 if (char.IsWhiteSpace(ch))
                 {
-                    if (HtmlAgilityPackExtension.IsHardSpace(ch))
+                    if (IsHardSpace(ch))
                     {
-                        if (state == HtmlAgilityPackExtension.TextState.WhiteSpace)
+                        if (state == TextState.WhiteSpace)
                         {
                             builder.Append(' ');
                         }
                         builder.Append(' ');
-                        state = HtmlAgilityPackExtension.TextState.NotWhiteSpace;
+                        state = TextState.NotWhiteSpace;
                     }
-                    else if (state == HtmlAgilityPackExtension.TextState.NotWhiteSpace)
+                    else if (state == TextState.NotWhiteSpace)
                     {
-                        state = HtmlAgilityPackExtension.TextState.WhiteSpace;
+                        state = TextState.WhiteSpace;
                     }
                 }
                 else
                 {
-                    if (state == HtmlAgilityPackExtension.TextState.WhiteSpace)
+                    if (state == TextState.WhiteSpace)
                     {
                         builder.Append(' ');
                     }
                     builder.Append(ch);
-                    state = HtmlAgilityPackExtension.TextState.NotWhiteSpace;
+                    state = TextState.NotWhiteSpace;
                 }
             }
         }
