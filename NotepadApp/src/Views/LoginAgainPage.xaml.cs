@@ -28,7 +28,7 @@ namespace NotepadApp.Views
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<LoginAgainViewModel, User>(this, "AccountSwitchSucessful");
         }
-        private async void LoginButton_Click(object sender, EventArgs e)
+        private async void ChangeAccountButton_Click(object sender, EventArgs e)
         {
             if (await DisplayAlert("Alert", "Are you sure you want to change user account?", "Yes", "No"))
             {

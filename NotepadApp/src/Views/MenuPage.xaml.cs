@@ -11,7 +11,7 @@ namespace NotepadApp.Views
     [DesignTimeVisible(false)]
     public partial class MenuPage : ContentPage
     {
-        MenuViewModel page;
+        MenuViewModel viewModel;
 
         private MainPage RootPage => Application.Current.MainPage as MainPage;
 
@@ -19,9 +19,9 @@ namespace NotepadApp.Views
         {
             InitializeComponent();
 
-            BindingContext = page = new ViewModels.MenuViewModel();
+            BindingContext = viewModel = new MenuViewModel();
 
-            menuItemListView.SelectedItem = page.MenuItems[0];
+            menuItemListView.SelectedItem = viewModel.MenuItems[0];
         }
 
         void OnListViewItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -38,13 +38,13 @@ namespace NotepadApp.Views
             {
                 // Forces MainPage to render even if user has the same section selected. This allows user to go back to main page
                 // after entering settings page.
-                menuItemListView.SelectedItem = page.MenuItems[0];
+                menuItemListView.SelectedItem = viewModel.MenuItems[0];
             }
         }
 
         public void UnsubscribeMessages()
         {
-            page.UnsubscribeMessages();
+            viewModel.UnsubscribeMessages();
         }
     }
 }

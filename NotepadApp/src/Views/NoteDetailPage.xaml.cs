@@ -13,7 +13,7 @@ namespace NotepadApp.Views
     public partial class NoteDetailPage : ContentPage
     {
         NoteDetailViewModel _viewModel;
-        bool _isOnDisplay = true;
+        bool _isFirstAppearance = true;
 
         public NoteDetailPage(NoteDetailViewModel viewModel)
         {
@@ -23,7 +23,7 @@ namespace NotepadApp.Views
 
         protected async override void OnAppearing()
         {
-            if (_isOnDisplay)
+            if (_isFirstAppearance)
             {
                 base.OnAppearing();
                 return;
@@ -40,7 +40,7 @@ namespace NotepadApp.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            _isOnDisplay = false;
+            _isFirstAppearance = false;
         }
 
         async void OnEdit(object sender, EventArgs e)

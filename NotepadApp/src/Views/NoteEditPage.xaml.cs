@@ -22,9 +22,9 @@ namespace NotepadApp.Views
             if (viewModel.Note.Type == NoteType.RichText) {
                 stackRichText.IsVisible = true;
 
-                var resourceFolderPath = DependencyService.Get<IDeviceUtility>().GetResourceFolderPath() + @"/notepad/notepad.html";
+                var editorPagePath = DependencyService.Get<IDeviceUtility>().GetResourceFolderPath() + @"/notepad/notepad.html";
 
-                webviewText.Source = resourceFolderPath;
+                webviewText.Source = editorPagePath;
                 webviewText.Navigated += HandleNavigated;
 
                 entNoteTitle.SetBinding(Entry.TextProperty, new Binding("Note.Title"));

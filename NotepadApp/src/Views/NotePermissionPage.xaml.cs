@@ -14,7 +14,7 @@ namespace NotepadApp.Views
     {
         readonly NoteDetailViewModel viewModel;
         readonly Note original;
-        private bool isCreateNoteMode = false;
+        private bool isSettingSwitch = false;
         public NotePermissionPage(NoteDetailViewModel viewModel)
         {
             InitializeComponent();
@@ -41,16 +41,16 @@ namespace NotepadApp.Views
 
         private void InitSwitch(Switch switchCtrl, bool isToggled)
         {
-            isCreateNoteMode = true;
+            isSettingSwitch = true;
             switchCtrl.IsToggled = isToggled;
-            isCreateNoteMode = false;
+            isSettingSwitch = false;
         }
 
         private void Switch_Toggled(object sender, ToggledEventArgs e)
         {
-            if (isCreateNoteMode == true)
+            if (isSettingSwitch == true)
                 return;
-            if (isCreateNoteMode == false)
+            if (isSettingSwitch == false)
             {
                 var toggle = sender as Switch;
                 if (e.Value == true || viewModel.Note.Access != NoteAccess.Private)
@@ -67,9 +67,9 @@ namespace NotepadApp.Views
         }
         private void Switch_Toggled_1(object sender, ToggledEventArgs e)
         {
-            if (isCreateNoteMode == true)
+            if (isSettingSwitch == true)
                 return;
-            if (isCreateNoteMode == false)
+            if (isSettingSwitch == false)
             {
                 var toggle = sender as Switch;
                 if (e.Value == true || viewModel.Note.Access != NoteAccess.Public)
@@ -87,9 +87,9 @@ namespace NotepadApp.Views
         }
         private void Switch_Toggled_2(object sender, ToggledEventArgs e)
         {
-            if (isCreateNoteMode == true)
+            if (isSettingSwitch == true)
                 return;
-            if (isCreateNoteMode == false)
+            if (isSettingSwitch == false)
             {
                 var toggle = sender as Switch;
                 if (e.Value == true || viewModel.Note.Access != NoteAccess.PasswordProtected)

@@ -37,7 +37,7 @@ namespace NotepadApp.Views
         /// </summary>
         /// <param name="sender">触发事件的控件</param>
         /// <param name="e">事件</param>
-        private async void CopyButton_Clicked(object sender, EventArgs e)
+        private async void ShareContentButton_Clicked(object sender, EventArgs e)
         {
             await Xamarin.Essentials.Share.RequestAsync(new Xamarin.Essentials.ShareTextRequest
             {

@@ -19,13 +19,13 @@ namespace NotepadApp.Views
             SetBinding(TitleProperty, new Binding("PageTitle"));
             Visual = VisualMarker.Default;
 
-            var tbPlaceholder = new ToolbarItem { Text = "Search", IconImageSource = "" };
-            tbPlaceholder.Clicked += SearchButton_Clicked;
-            ToolbarItems.Add(tbPlaceholder);
+            var tbSearch = new ToolbarItem { Text = "Search", IconImageSource = "" };
+            tbSearch.Clicked += SearchButton_Clicked;
+            ToolbarItems.Add(tbSearch);
 
-            var tbBack = new ToolbarItem { Text = "Help", IconImageSource = "" };
-            tbBack.Clicked += HelpButton_Clicked;
-            ToolbarItems.Add(tbBack);
+            var tbHelp = new ToolbarItem { Text = "Help", IconImageSource = "" };
+            tbHelp.Clicked += HelpButton_Clicked;
+            ToolbarItems.Add(tbHelp);
 
             var tbAdd = new ToolbarItem { Text = "Add", IconImageSource = "" };
             tbAdd.Clicked += AddItem_Clicked;

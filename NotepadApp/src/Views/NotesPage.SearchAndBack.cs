@@ -21,7 +21,7 @@ namespace NotepadApp.Views
 
         protected override bool OnBackButtonPressed()
         {
-            ShowLandingPage();
+            PromptRateOnBack();
             return base.OnBackButtonPressed();
         }
 
@@ -34,7 +34,7 @@ namespace NotepadApp.Views
             }
         }
 
-        private async void ShowLandingPage()
+        private async void PromptRateOnBack()
         {
             if (await ViewModel.OnBackBtnPressed())
                 await PopupNavigation.Instance.PushAsync(new RateAppPage(), false);

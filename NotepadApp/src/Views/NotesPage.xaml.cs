@@ -69,12 +69,12 @@ namespace NotepadApp.Views
                 ViewModel.LoadNotesCommand.Execute(null);
             });
 
-            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.LoadNotesFailed, (sender, item) =>
+            MessagingCenter.Subscribe<NotesViewModel, string>(this, MessageconstantsStrings.LoadNotesFailed, (sender, item) =>
             {
                 DependencyService.Get<IDeviceUtility>().LongToast(item);
             });
 
-            MessagingCenter.Subscribe<NotepadApp.ViewModels.NotesViewModel, string>(this, MessageconstantsStrings.FinishedGettingNotes, (sender, item) =>
+            MessagingCenter.Subscribe<NotesViewModel, string>(this, MessageconstantsStrings.FinishedGettingNotes, (sender, item) =>
             {
                 lvNotes.EndRefresh();
             });
